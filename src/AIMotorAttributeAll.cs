@@ -1,0 +1,7 @@
+[System.Serializable]
+public class AIMotorAttributeAll {
+	public string name;
+	public AIMotorAttribute beforePlayerAttribute;
+	public AIMotorAttribute afterPlayerAttribute;
+	public AIMotorAttribute nearPlayerAttribute;
+}

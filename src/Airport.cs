@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members or behavior.
+/// </summary>
+public class Airport : MonoBehaviour 
+{
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class UVMover : MonoBehaviour {
+
+
+    public Material mat;
+    public float speedX=0.5f;
+    public float speedY;
+    public string TexName = "_MainTex";
+    float timeWentX;
+    float timeWentY;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        // Adds once per frame, not per second, so the scroll speed depends on frame rate.
+        timeWentY += speedY;
+        timeWentX += speedX;
+        mat.SetTextureOffset(TexName, new Vector2(timeWentX, timeWentY));
+	}
+}
