@@ -242,8 +242,8 @@ public class GameData
 				seasonDatas [seasonIndex].levelDatas [levelIndex] = new LevelSaveData ();
 				seasonDatas [seasonIndex].levelDatas[levelIndex].starCount = 0;
 				
-				seasonDatas [seasonIndex].levelDatas[levelIndex].playerRank = CommonUtil.GetDataInt(SEASON + seasonIndex + LEVEL + levelIndex + RANK);
-				seasonDatas [seasonIndex].levelDatas[levelIndex].recordTime = CommonUtil.GetDataFloat(SEASON + seasonIndex + LEVEL + levelIndex + RECORD_TIME);
+				seasonDatas [seasonIndex].levelDatas[levelIndex].playerRank = CommonUtil.GetDataInt(SEASON + seasonIndex + LEVEL + levelIndex + RANK, 0);
+				seasonDatas [seasonIndex].levelDatas[levelIndex].recordTime = CommonUtil.GetDataFloat(SEASON + seasonIndex + LEVEL + levelIndex + RECORD_TIME, 0f);
 				// Rank 1..3 earns 4 - rank stars (rank 1 = 3, rank 3 = 1). A rank of 0 (never
 				// raced) or above 3 earns none. With both tasks done the maximum is 3 + 2 = 5,
 				// matching levelTotalStarCount.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using WelnoVan;
+using EleckTek;
 
 public class GameDestoryInstance : MonoBehaviour
 {

@@ -13,12 +13,19 @@ public enum TaskType
 {
     NONE = 0,
     UnDamage,
+    NoDamage = UnDamage,
     GetCoin,
     SpiralCount,
+    Spiral = SpiralCount,
     KnockedCount,
+    Knocked = KnockedCount,
     RollerCount,
+    Roller = RollerCount,
     FinishTime,
+    LimitTime = FinishTime,
     DamageCount,
+    UseMotor,
+    UseWeapon,
 }
 
 /// <summary>

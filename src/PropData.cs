@@ -5,6 +5,18 @@ using UnityEngine;
 /// </summary>
 public enum PropType
 {
+    // Roll to Missile follow the prop indexes of GameData.propDatas (Missile is 6, "Prop6Count").
+    Roll,
+    StartSprint,
+    Reserve,
+    Shield,
+    RevivalSprint,
+    Performance,
+    Missile,
+    // Only rolled by RandomProp.
+    Coin,
+    Nitrogen,
+    Weapon,
     Lock,
     FixMotor,
     SlowCar,

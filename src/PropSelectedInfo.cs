@@ -1,5 +1,5 @@
 using UnityEngine;
-using Umeng.GA;
+using BonusSource = Umeng.GA.BonusSource;
 
 /// <summary>
 /// Holds which boosts are active for the current race; the race reads these flags and values after

@@ -168,7 +168,7 @@ public class RewardDate
             default:
                 break;
         }
-        // Every type other than Diamond is reported as Golden.
-        GameAnalytics.CoinBonusAnaytics(rewardCount, rewardType == DailyRewardType.Diamond ? CostType.Diamond : CostType.Golden, Umeng.GA.BonusSource.Login);
+        // Every type other than Diamond is reported as Gold.
+        GameAnalytics.CoinBonusAnaytics(rewardCount, rewardType == DailyRewardType.Diamond ? CostType.Diamond : CostType.Gold, Umeng.GA.BonusSource.Login);
     }
 }

@@ -1,0 +1,9 @@
+/// <summary>
+/// Axis RotationAnimation spins around.
+/// </summary>
+public enum AxisnType
+{
+	x,
+	y,
+	z,
+}

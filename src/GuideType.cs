@@ -1,0 +1,24 @@
+/// <summary>
+/// Tutorial steps; NONE means no guide is showing.
+/// </summary>
+public enum GuideType
+{
+	NONE,
+	START,
+	TURN_LEFT,
+	PRESS_NITRO,
+	PRESS_BRAKE,
+	TURN_RIGHT,
+	ATTACK,
+	SHOOT_MISSILE,
+	JUMP,
+	FINISH,
+	CLICK_WEAPON,
+	START_SELECT_WEAPON,
+	SELECT_WEAPON,
+	END_SELECT_WEAPON,
+	CLICK_UPDATE_MOTOR,
+	START_UPDATE_MOTOR,
+	UPDATE_MOTOR,
+	END_UPDATE_MOTOR,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Currency a lottery draw costs.
+/// </summary>
+public enum LotteryCostType
+{
+	Coin,
+	Diamond,
+}

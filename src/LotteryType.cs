@@ -1,0 +1,8 @@
+/// <summary>
+/// Prize kind of a lottery slot.
+/// </summary>
+public enum LotteryType
+{
+	Gold,
+	Weapon,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Melee weapons; Boots is the one always owned.
+/// </summary>
+public enum WeaponType
+{
+	Boots,
+	Bat,
+	Chain,
+	Cactus,
+}

@@ -1,0 +1,129 @@
+// Stand-in for Unity's audio and animation: an AudioSource plays by setting isPlaying, there is no
+// sound; an Animation plays its clips by name over their length. Missing clips are blank placeholders.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class AudioClip : Object { public float length = 1f; }
+
+	public class AudioSource : Behaviour
+	{
+		private bool playing;
+		private float startedAt;
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool mute;
+		public bool loop;
+		public bool playOnAwake = true;
+		public float time;
+		/// <summary>Playing lasts the clip's length on unscaled time, unless it loops.</summary>
+		public bool isPlaying { get { return playing && (loop || clip == null || Time.realtimeSinceStartup - startedAt < clip.length); } }
+		public void Play() { playing = true; startedAt = Time.realtimeSinceStartup; }
+		public void Play(ulong delay) { Play(); }
+		public void Stop() { playing = false; }
+		public void Pause() { playing = false; }
+		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
+		public AudioClip lastOneShot;
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) { }
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1f;
+		public static bool pause;
+	}
+
+	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+	public class AnimationClip : Object
+	{
+		public float length = 1f;
+		public WrapMode wrapMode;
+	}
+
+	public class AnimationState
+	{
+		public string name;
+		public AnimationClip clip;
+		public float speed = 1f;
+		public float time;
+		public float weight;
+		public bool enabled;
+		public WrapMode wrapMode;
+		public float length { get { return clip == null ? 0f : clip.length; } }
+		public float normalizedTime { get { return length == 0f ? 0f : time / length; } set { time = value * length; } }
+	}
+
+	public class Animation : Behaviour, IEnumerable
+	{
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+		public List<AnimationState> states = new List<AnimationState>();
+
+		public AnimationState this[string name]
+		{
+			get
+			{
+				AnimationState s = states.Find(x => x.name == name);
+				if (s == null && clip != null && clip.name == name) AddClip(clip, name);
+				return states.Find(x => x.name == name);
+			}
+		}
+		public void AddClip(AnimationClip c, string name) { states.Add(new AnimationState { name = name, clip = c }); }
+		public bool isPlaying { get { return states.Exists(s => s.enabled && (s.wrapMode == WrapMode.Loop || s.time < s.length)); } }
+		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled && (s.wrapMode == WrapMode.Loop || s.time < s.length); }
+		public bool Play() { return clip != null && Play(clip.name); }
+		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
+		public bool Play(string name, PlayMode mode)
+		{
+			AnimationState s = this[name];
+			if (s == null) return false;
+			foreach (AnimationState o in states) o.enabled = false;
+			s.enabled = true;
+			s.time = 0f;
+			return true;
+		}
+		public void CrossFade(string name) { Play(name); }
+		public void CrossFade(string name, float fadeLength) { Play(name); }
+		public void Stop() { foreach (AnimationState s in states) s.enabled = false; }
+		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; }
+		public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
+		public void Sample() { }
+		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
+
+		void Update()
+		{
+			foreach (AnimationState s in states)
+				if (s.enabled) s.time += Time.deltaTime * s.speed;
+		}
+	}
+
+	public struct Keyframe
+	{
+		public float time, value, inTangent, outTangent;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0f; }
+	}
+
+	/// <summary>A curve of keys, evaluated linearly between them and clamped outside.</summary>
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+		public int length { get { return keys.Length; } }
+		public float Evaluate(float t)
+		{
+			if (keys.Length == 0) return 0f;
+			if (t <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (t <= keys[i].time)
+					return Mathf.Lerp(keys[i - 1].value, keys[i].value, (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+			return keys[keys.Length - 1].value;
+		}
+		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
+	}
+}

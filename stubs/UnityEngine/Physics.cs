@@ -1,0 +1,140 @@
+// Stand-in for Unity's physics: plain holders. A Rigidbody keeps its velocity, a WheelCollider its
+// torques and steer angle; there is no physics world, so queries find nothing. Trigger and collision
+// callbacks are called by the host as the physics engine would.
+namespace UnityEngine
+{
+	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+		public Vector3 angularVelocity;
+		public Vector3 centerOfMass;
+		public float mass = 1f;
+		public float drag;
+		public float angularDrag = 0.05f;
+		public bool isKinematic;
+		public bool useGravity = true;
+		public bool freezeRotation;
+		public RigidbodyInterpolation interpolation;
+		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += mode == ForceMode.VelocityChange ? force : force / mass * (mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime); }
+		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * force, mode); }
+		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { }
+		public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force) { }
+		public void MovePosition(Vector3 position) { transform.position = position; }
+		public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
+		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+		public void WakeUp() { }
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+		public PhysicMaterial material;
+		public PhysicMaterial sharedMaterial;
+		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+	}
+
+	public class BoxCollider : Collider { public Vector3 center; public Vector3 size = Vector3.one; }
+	public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
+	public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f; public float height = 2f; }
+	public class MeshCollider : Collider { public Mesh sharedMesh; public bool convex; }
+	public class PhysicMaterial : Object { }
+
+	public struct WheelFrictionCurve
+	{
+		public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness;
+	}
+
+	public struct WheelHit
+	{
+		public Vector3 point, normal, forwardDir, sidewaysDir;
+		public float force, forwardSlip, sidewaysSlip;
+		public Collider collider;
+	}
+
+	public class WheelCollider : Collider
+	{
+		public float motorTorque;
+		public float brakeTorque;
+		public float steerAngle;
+		public float radius = 0.5f;
+		public float suspensionDistance = 0.3f;
+		public float mass = 1f;
+		public float rpm;
+		public Vector3 center;
+		public WheelFrictionCurve forwardFriction;
+		public WheelFrictionCurve sidewaysFriction;
+		public bool isGrounded;
+		public bool GetGroundHit(out WheelHit hit) { hit = new WheelHit(); return isGrounded; }
+	}
+
+	public struct ContactPoint
+	{
+		public Vector3 point, normal;
+		public Collider thisCollider, otherCollider;
+	}
+
+	public class Collision
+	{
+		public Collider collider;
+		public Vector3 relativeVelocity;
+		public ContactPoint[] contacts = new ContactPoint[0];
+		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
+		public Transform transform { get { return collider == null ? null : collider.transform; } }
+		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
+	}
+
+	public struct Ray
+	{
+		public Vector3 origin, direction;
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point, normal;
+		public float distance;
+		public Collider collider;
+		public Transform transform { get { return collider == null ? null : collider.transform; } }
+		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
+	}
+
+	public struct Bounds
+	{
+		public Vector3 center, size;
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+		public Vector3 extents { get { return size * 0.5f; } }
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
+		public void Encapsulate(Vector3 p) { Vector3 lo = Vector3.Min(min, p), hi = Vector3.Max(max, p); center = (lo + hi) * 0.5f; size = hi - lo; }
+	}
+
+	public struct LayerMask
+	{
+		public int value;
+		public static implicit operator int(LayerMask m) { return m.value; }
+		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
+		public static int NameToLayer(string layerName) { return layerName == "Default" ? 0 : layerName == "UI" ? 5 : -1; }
+	}
+
+	public static class Physics
+	{
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = -1) { return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = -1) { hit = new RaycastHit(); return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = -1) { hit = new RaycastHit(); return false; }
+		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = -1) { return false; }
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = -1) { return false; }
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = -1) { hit = new RaycastHit(); return false; }
+		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = -1) { hit = new RaycastHit(); return false; }
+		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = -1) { hit = new RaycastHit(); return false; }
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1) { return new Collider[0]; }
+		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
+		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
+	}
+}
