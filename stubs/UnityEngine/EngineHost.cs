@@ -67,6 +67,7 @@ namespace UnityEngine
 			Application.loadedLevelName = string.Empty;
 			Input.Reset();
 			Handheld.vibrations = 0;
+			AndroidJavaClass.billingPays = false;
 			PlayerPrefs.Reset();
 		}
 

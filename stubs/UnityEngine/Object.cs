@@ -66,6 +66,8 @@ namespace UnityEngine
 		internal bool keepOnLoad;
 		public int layer;
 		public string tag = "Untagged";
+		public bool isStatic;
+		public GameObject gameObject { get { return this; } }
 		public Transform transform { get; private set; }
 
 		public GameObject() : this("New Game Object") { }

@@ -19,6 +19,7 @@ namespace UnityEngine
 		public bool freezeRotation;
 		public RigidbodyInterpolation interpolation;
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += mode == ForceMode.VelocityChange ? force : force / mass * (mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime); }
+		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
 		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * force, mode); }
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { }
 		public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force) { }
@@ -42,7 +43,14 @@ namespace UnityEngine
 	public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
 	public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f; public float height = 2f; }
 	public class MeshCollider : Collider { public Mesh sharedMesh; public bool convex; }
-	public class PhysicMaterial : Object { }
+	public enum PhysicMaterialCombine { Average, Multiply, Minimum, Maximum }
+	public class PhysicMaterial : Object
+	{
+		public float dynamicFriction, staticFriction, dynamicFriction2, staticFriction2, bounciness;
+		public PhysicMaterialCombine frictionCombine;
+	}
+
+	public struct JointSpring { public float spring, damper, targetPosition; }
 
 	public struct WheelFrictionCurve
 	{
@@ -68,6 +76,7 @@ namespace UnityEngine
 		public Vector3 center;
 		public WheelFrictionCurve forwardFriction;
 		public WheelFrictionCurve sidewaysFriction;
+		public JointSpring suspensionSpring;
 		public bool isGrounded;
 		public bool GetGroundHit(out WheelHit hit) { hit = new WheelHit(); return isGrounded; }
 	}
