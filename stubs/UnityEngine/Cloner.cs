@@ -58,7 +58,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-					if (f.IsNotSerialized || !(serialized || engineType)) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !(serialized || engineType)) continue;
 					f.SetValue(target, CopyValue(f.GetValue(source), map, 0));
 				}
 			}

@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a reset engine, the game's statics as at launch and empty PlayerPrefs.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected GameTest()
+	{
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "motor-racing-tests-" + Environment.ProcessId + ".json");
+		File.Delete(PlayerPrefs.path);
+		Restart();
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+	}
+
+	/// <summary>A new launch: the engine and the game's statics start afresh; the saved file stays.</summary>
+	protected static void Restart()
+	{
+		EngineHost.Reset();
+		foreach (Type type in typeof(GameData).Assembly.GetTypes())
+		{
+			if (type.IsGenericTypeDefinition) continue;
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+		}
+	}
+
+	/// <summary>Starts the game as the example does, the menu scene built with extra objects where given, and runs until the menu has loaded.</summary>
+	protected static void StartGame(Action extra = null)
+	{
+		Scenes.Register();
+		if (extra != null) EngineHost.RegisterScene("MenuScene", () => { Scenes.Menu(); extra(); });
+		EngineHost.Build(Scenes.Splash);
+		Assert.True(EngineHost.RunUntil(() => MenuUIManager.isLoadUIFinished, 2000), "the menu did not load");
+		EngineHost.Frames(60);
+	}
+
+	/// <summary>A tap as NGUI delivers it to an active object whose collider, if any, is enabled.</summary>
+	protected static void Tap(GameObject go)
+	{
+		if (!go.activeInHierarchy || (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled)) return;
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	protected static T Find<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+}
