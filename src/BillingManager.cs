@@ -20,6 +20,7 @@ public class BillingManager : MonoBehaviour
         // Set in Start, so instance is null for anything calling it earlier.
         instance = this;
         SetLogEnable(isLogEnable);
+        Init();
     }
 
     void OnApplicationQuit()

@@ -76,8 +76,33 @@ public class LotteryStartButton : MonoBehaviour
 
     public void OnClick()
     {
-        // ChooseProbabilities returns an index into lotteryDatas based on Probabilities.
-        Debug.Log("Lottery Index : "+CommonUtil.ChooseProbabilities(Probabilities));
+        // Charged as every purchase is; CostInfo sends CostSuccess back once paid.
+        new CostInfo { type = costType == LotteryCostType.Coin ? CostType.Gold : CostType.Diamond, value = costCount }.Cost(gameObject);
+    }
+
+    public void CostSuccess()
+    {
+        for (int i = 0; i < lotteryCount; i++)
+        {
+            // ChooseProbabilities returns an index into lotteryDatas based on Probabilities.
+            LotteryData prize = lotteryDatas[CommonUtil.ChooseProbabilities(Probabilities)];
+            if (prize.type == LotteryType.Gold)
+            {
+                new CostInfo { type = CostType.Gold, value = prize.lotteryCount }.GetHandsel();
+            }
+            else if (prize.lotteryCount <= 0)
+            {
+                // A count of 0 or less is the permanent weapon, read back by GameData.LoadWeaponData.
+                GameData.weaponDatas[prize.lotteryIndex].isForever = true;
+                CommonUtil.SetDataBool("Weapon" + prize.lotteryIndex + "Forever", true);
+            }
+            else
+            {
+                GameData.weaponDatas[prize.lotteryIndex].weaponCount = CommonUtil.GetDataInt("Weapon" + prize.lotteryIndex + "Count", 0) + prize.lotteryCount;
+                CommonUtil.SetDataInt("Weapon" + prize.lotteryIndex + "Count", GameData.weaponDatas[prize.lotteryIndex].weaponCount);
+            }
+        }
+        ShowAnimation();
     }
 
 }

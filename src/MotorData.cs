@@ -134,9 +134,8 @@ public class MotorData : MonoBehaviour{
     {
         for (int i = 0; i < motorUnits.Length; i++)
         {
-            // Reports the grade steps gained. It uses the length minus the grade, one more than
-            // remainUpdateCount gives per unit.
-            MissionDataCollector.CollectUpdateMotor(this.motorUnits[i].unitGradeInfos.Length - GameData.motorDatas[motorIndex].motorUnits[i].unitGrade);
+            // Reports the grade steps gained, as remainUpdateCount counts them per unit.
+            MissionDataCollector.CollectUpdateMotor(this.motorUnits[i].unitGradeInfos.Length - 1 - GameData.motorDatas[motorIndex].motorUnits[i].unitGrade);
             GameData.motorDatas[motorIndex].motorUnits[i].unitGrade = this.motorUnits[i].unitGradeInfos.Length - 1;
 
             CommonUtil.SetDataInt("Motor" + motorIndex + "Unit" + i, GameData.motorDatas[motorIndex].motorUnits[i].unitGrade);

@@ -57,9 +57,9 @@ public class MotorPromoDialog : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unity calls OnDisable; a method with this name is not called by the engine.
+    /// Turns the preview camera off when the dialog closes.
     /// </summary>
-    void OnDisEnable()
+    void OnDisable()
     {
         motorPromoCamera.SetActive(false);
     }

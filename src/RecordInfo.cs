@@ -52,6 +52,7 @@ public class RecordInfo : MonoBehaviour {
             seasionIndex = showController.seasonIndex;
 
             levelData = showController.SelectedLevel();
+            playRank = -1;
 
             UpdateStarsInfoLabel();
         }

@@ -18,10 +18,7 @@ public class WeaponButton : MonoBehaviour
         Update();
     }
 
-    /// <summary>
-    /// Unity only calls OnEnable, so as spelled this method is never invoked by the engine.
-    /// </summary>
-    void OnEnabel()
+    void OnEnable()
     {
         Update();
     }

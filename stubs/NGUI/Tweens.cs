@@ -1,8 +1,39 @@
 // Stand-in for NGUI 3's tweens: UITweener and TweenPosition, TweenRotation, TweenScale and
 // TweenAlpha. A tween runs while it is enabled: after `delay` it moves its value from `from` to
-// `to` over `duration` seconds, then disables itself (that is how it reports being done).
+// `to` over `duration` seconds, then disables itself and runs its onFinished list of
+// EventDelegates (the methods the scene hooked to its end in the inspector).
 using System;
+using System.Collections.Generic;
 using UnityEngine;
+
+/// <summary>NGUI's EventDelegate: a method of a target script, called by name.</summary>
+[Serializable]
+public class EventDelegate
+{
+	public MonoBehaviour target;
+	public string methodName;
+
+	public EventDelegate() { }
+
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		this.target = target;
+		this.methodName = methodName;
+	}
+
+	/// <summary>Calls the method on its target; false when the target is gone or has no such method.</summary>
+	public bool Execute()
+	{
+		return target != null && EngineHost.Call(target, methodName, null, false);
+	}
+
+	/// <summary>Calls every delegate of the list in order.</summary>
+	public static void Execute(List<EventDelegate> list)
+	{
+		if (list == null) return;
+		foreach (EventDelegate del in list.ToArray()) if (del != null) del.Execute();
+	}
+}
 
 public abstract class UITweener : MonoBehaviour
 {
@@ -10,6 +41,8 @@ public abstract class UITweener : MonoBehaviour
 	public float duration = 1f;
 	/// <summary>As NGUI (default true): the tween runs on unscaled time and plays on while the game is paused.</summary>
 	public bool ignoreTimeScale = true;
+	/// <summary>Called, in order, each time the tween reaches its end.</summary>
+	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	[NonSerialized] private float elapsed;
 
 	/// <summary>Plays on from where the tween stands toward `to`.</summary>
@@ -29,7 +62,11 @@ public abstract class UITweener : MonoBehaviour
 		float run = elapsed - delay;
 		float factor = duration <= 0f || run >= duration - 0.0001f ? 1f : run / duration;
 		Apply(factor);
-		if (factor >= 1f) enabled = false;
+		if (factor >= 1f)
+		{
+			enabled = false;
+			EventDelegate.Execute(onFinished);
+		}
 	}
 
 	/// <summary>Sets the tweened value for a factor from 0 (from) to 1 (to).</summary>

@@ -217,7 +217,7 @@ namespace UnityEngine
 
 		internal static void ActivationChanged(GameObject go, bool nowActive)
 		{
-			foreach (MonoBehaviour mb in Subtree(go).Where(g => g.activeFlag).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray())
+			foreach (MonoBehaviour mb in Subtree(go).Where(g => g == go || g.activeFlag).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray())
 			{
 				if (nowActive)
 				{

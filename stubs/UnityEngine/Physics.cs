@@ -33,7 +33,26 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public PhysicMaterial material;
+		private PhysicMaterial ownMaterial;
+		/// <summary>Reading it gives this collider its own instance (a copy of the shared one, or a new one), as Unity does.</summary>
+		public PhysicMaterial material
+		{
+			get
+			{
+				if (ownMaterial == null)
+				{
+					ownMaterial = new PhysicMaterial();
+					if (sharedMaterial != null)
+					{
+						ownMaterial.dynamicFriction = sharedMaterial.dynamicFriction; ownMaterial.staticFriction = sharedMaterial.staticFriction;
+						ownMaterial.dynamicFriction2 = sharedMaterial.dynamicFriction2; ownMaterial.staticFriction2 = sharedMaterial.staticFriction2;
+						ownMaterial.bounciness = sharedMaterial.bounciness; ownMaterial.frictionCombine = sharedMaterial.frictionCombine;
+					}
+				}
+				return ownMaterial;
+			}
+			set { ownMaterial = value; }
+		}
 		public PhysicMaterial sharedMaterial;
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }

@@ -1,0 +1,143 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class SettingsTests : GameTest
+{
+	private static MusicToggleButton music;
+	private static EffectToggleButton effect;
+	private static ShockToggleButton shock;
+	private static ModeToggleButton mode;
+	private static SensitivityTurnButton dial;
+
+	private static T Toggle<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = Scenes.Child(parent, name);
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<UIToggle>();
+		T button = go.AddComponent<T>();
+		typeof(T).GetField("toggle").SetValue(button, go.GetComponent<UIToggle>());
+		return button;
+	}
+
+	/// <summary>The OPTION menu with its four toggles and the sensitivity dial; a button click clip.</summary>
+	private static void OptionScene()
+	{
+		MenuRootController root = GameObject.Find("MenuRoot").GetComponent<MenuRootController>();
+		GameObject menu = Scenes.Child(root.gameObject, "OptionMenu");
+		menu.SetActive(false);
+		root.Menus = new[] { root.Menus[0], new MenuContainer { type = MenuType.OPTION, menuItems = new[] { menu } } };
+		GameObject.Find("Managers").GetComponent<SoundManager>().ButtonClick = new AudioClip();
+
+		music = Toggle<MusicToggleButton>(menu, "Music");
+		effect = Toggle<EffectToggleButton>(menu, "Effect");
+		shock = Toggle<ShockToggleButton>(menu, "Shock");
+		mode = Toggle<ModeToggleButton>(menu, "Mode");
+		dial = Scenes.Child<SensitivityTurnButton>(menu, "Sensitivity");
+		dial.gameObject.AddComponent<BoxCollider>();
+		dial.uiCamera = Scenes.Child<Camera>(menu, "UICamera");
+		dial.spt = Scenes.Child<UISprite>(dial.gameObject, "Fill");
+		dial.label = Scenes.Child<UILabel>(dial.gameObject, "Label");
+		dial.lightGO = Scenes.Child(dial.gameObject, "Light");
+	}
+
+	private static void OpenOptions()
+	{
+		// Support's Restart leaves static fields with initializers at their zero value (the type
+		// initializer does not run again): this list is given back as the launch sets it.
+		typeof(IsEnableAudio).GetField("enableAudios", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Collections.Generic.List<IsEnableAudio>());
+		StartGame(OptionScene);
+		MenuRootController.instance.ShowMenu(MenuType.OPTION);
+		EngineHost.Frames(2);
+	}
+
+	[Fact]
+	public void TogglesFlipSaveAndApplyTheSettings()
+	{
+		OpenOptions();
+		AudioSource menuMusic = SoundManager.instance.MenuBackGroundMusic;
+		Assert.True(music.toggle.value);
+		Tap(music.gameObject);
+		Tap(effect.gameObject);
+		Tap(shock.gameObject);
+		Tap(mode.gameObject);
+		EngineHost.Frame();
+		Assert.False(music.toggle.value);
+		Assert.False(effect.toggle.value);
+		Assert.False(shock.toggle.value);
+		Assert.True(mode.toggle.value);
+		Assert.False(menuMusic.isPlaying);
+
+		// Paused music and effects play nothing; effect sources start muted.
+		SoundManager.instance.PlayMenuBackGroundMusic();
+		SoundManager.instance.PlayButtonClickEffect();
+		Assert.False(menuMusic.isPlaying);
+		Assert.Null(Find<AudioListener>());
+		AudioSource engine = new GameObject("Engine").AddComponent<AudioSource>();
+		engine.gameObject.AddComponent<IsEnableAudio>();
+		EngineHost.Frame();
+		Assert.True(engine.mute);
+
+		Restart();
+		OpenOptions();
+		Assert.True(GameData.isMusicPaused);
+		Assert.True(GameData.isEffectPaused);
+		Assert.False(GameData.isShockOpened);
+		Assert.True(GameData.isButtonMode);
+		Assert.False(SoundManager.instance.MenuBackGroundMusic.isPlaying);
+
+		Tap(music.gameObject);
+		Tap(effect.gameObject);
+		Assert.True(SoundManager.instance.MenuBackGroundMusic.isPlaying);
+		SoundManager.instance.PlayButtonClickEffect();
+		Assert.Same(SoundManager.instance.ButtonClick, Find<AudioListener>().GetComponent<AudioSource>().lastOneShot);
+	}
+
+	[Fact]
+	public void IsEnableAudioSourcesFollowTheEffectSettingOnResume()
+	{
+		OpenOptions();
+		AudioSource engine = new GameObject("Engine").AddComponent<AudioSource>();
+		engine.gameObject.AddComponent<IsEnableAudio>();
+		EngineHost.Frame();
+		Assert.False(engine.mute);
+		Tap(effect.gameObject);
+		IsEnableAudio.ResumeCheck();
+		Assert.True(engine.mute);
+		Tap(effect.gameObject);
+		IsEnableAudio.ResumeCheck();
+		Assert.False(engine.mute);
+	}
+
+	[Fact]
+	public void DialAngleBecomesTheSensitivitySavedOnRelease()
+	{
+		OpenOptions();
+		Assert.Equal("50%", dial.label.text);
+
+		// The stand-in's physics finds no collider under the pointer, so the press that hits the
+		// dial is given as the hit would leave it: dragging on, 10 units from the camera.
+		typeof(SensitivityTurnButton).GetField("moveWhatever", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dial, true);
+		typeof(SensitivityTurnButton).GetField("distance", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dial, 10f);
+		typeof(SensitivityTurnButton).GetField("recordValue", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dial, 80f);
+		dial.uiCamera.transform.position = new Vector3(1, 0, -10);
+		Input.mouseButtons[0] = true;
+		EngineHost.Frames(2);
+		Assert.Equal(0.25f, GameData.sensitivityValue, 3);
+		Assert.Equal("25%", dial.label.text);
+		Assert.Equal(0.25f, dial.spt.fillAmount, 3);
+		Assert.Equal(0.5f, CommonUtil.GetDataFloat(GameData.SENSITIVITY_VALUE, 0.5f));
+
+		Input.mouseButtons[0] = false;
+		Input.mouseButtonsUp[0] = true;
+		EngineHost.Frame();
+		Assert.Equal(0.25f, CommonUtil.GetDataFloat(GameData.SENSITIVITY_VALUE, 0f), 3);
+
+		// A jump of half a turn counts as crossing the top: coming from the right it holds at the low end.
+		typeof(SensitivityTurnButton).GetField("moveWhatever", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dial, true);
+		Input.mouseButtons[0] = true;
+		dial.uiCamera.transform.position = new Vector3(-1, 0, -10);
+		EngineHost.Frame();
+		Assert.Equal(0.01f, GameData.sensitivityValue, 3);
+	}
+}
