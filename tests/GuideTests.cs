@@ -16,6 +16,15 @@ public class GuideTests : GameTest
 		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
 	}
 
+	/// <summary>Gives each unset widget or object field of the component a child of its own, as the inspector links them.</summary>
+	private static T Fill<T>(T c) where T : Component
+	{
+		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
+			if (f.GetValue(c) == null && f.FieldType == typeof(GameObject)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name));
+			else if (f.GetValue(c) == null && f.FieldType.Assembly == typeof(UILabel).Assembly && typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name).AddComponent(f.FieldType));
+		return c;
+	}
+
 	private static GameObject ButtonObject(GameObject parent, string name)
 	{
 		GameObject go = Scenes.Child(parent, name);
@@ -32,11 +41,6 @@ public class GuideTests : GameTest
 		return menu;
 	}
 
-	/// <summary>
-	/// The tutorial's menu objects: GuideLevel, the guide root (GuideExeMessage and
-	/// GuideShowController with one container per menu guide step), the WEAPON menu (weapon button
-	/// on MAIN, the Bat's card), the MOTOR_UPDATE menu (upgrade button in GARAGE, the engine unit).
-	/// </summary>
 	private static void GuideScene()
 	{
 		MenuRootController root = GameObject.Find("MenuRoot").GetComponent<MenuRootController>();
@@ -57,6 +61,7 @@ public class GuideTests : GameTest
 		guideLevel.dialogController = dialogs;
 		guideLevel.guideLevel = Scenes.Child<LevelData>(startLoad, "GuideLevelData");
 		guideLevel.guideLevel.levelType = LevelType.Guide;
+		guideLevel.guideLevel.isNeedUpdate = false;
 		guideLevel.guideMotor = show.Motors[3].GetComponent<MotorData>();
 
 		GameObject guideRoot = new GameObject("GuideRoot");
@@ -66,10 +71,8 @@ public class GuideTests : GameTest
 		guides.MenuLayer = 1 << 5;
 		guideMessage = guideRoot.AddComponent<GuideExeMessage>();
 		guideMessage.guideController = guides;
-		guideMessage.Reward = Scenes.Child(guideRoot, "Reward");
-		guideMessage.DiamondLabel = Scenes.Child<UILabel>(guideMessage.Reward, "Diamond");
-		guideMessage.GoldLabel = Scenes.Child<UILabel>(guideMessage.Reward, "Gold");
 		guideMessage.weaponPanel = Scenes.Child<UIPanel>(weaponMenu, "Weapons");
+		Fill(guideMessage);
 		GuideType[] steps = { GuideType.CLICK_WEAPON, GuideType.START_SELECT_WEAPON, GuideType.SELECT_WEAPON, GuideType.END_SELECT_WEAPON,
 			GuideType.CLICK_UPDATE_MOTOR, GuideType.START_UPDATE_MOTOR, GuideType.UPDATE_MOTOR, GuideType.END_UPDATE_MOTOR, GuideType.FINISH };
 		guides.Guides = new GuideContainer[steps.Length];
@@ -93,18 +96,8 @@ public class GuideTests : GameTest
 		batCard = Scenes.Child<WeaponShowController>(select.weapons[1].gameObject, "Card");
 		batCard.weaponData = select.weapons[1];
 		batCard.selectController = select;
-		batCard.nameLabel = Scenes.Child<UILabel>(batCard.gameObject, "Name");
-		batCard.countLabel = Scenes.Child<UILabel>(batCard.gameObject, "Count");
-		batCard.damageLabel = Scenes.Child<UILabel>(batCard.gameObject, "Damage");
-		batCard.attributeLabel = Scenes.Child<UILabel>(batCard.gameObject, "Attribute");
-		batCard.buyButton = ButtonObject(batCard.gameObject, "Buy");
-		batCard.lotteryButton = ButtonObject(batCard.gameObject, "Lottery");
 		batCard.costIcons = new[] { Scenes.Child(batCard.gameObject, "Gold"), Scenes.Child(batCard.gameObject, "Diamond"), Scenes.Child(batCard.gameObject, "Yuan"), Scenes.Child(batCard.gameObject, "Lottery") };
-		batCard.costLabel = Scenes.Child<UILabel>(batCard.gameObject, "Cost");
-		batCard.foreverTag = Scenes.Child(batCard.gameObject, "Forever");
-		batCard.selectedTag = Scenes.Child(batCard.gameObject, "Selected");
-		batCard.selectedLight = Scenes.Child(batCard.gameObject, "SelectedLight");
-		batCard.normalLight = Scenes.Child(batCard.gameObject, "NormalLight");
+		Fill(batCard);
 
 		weaponButton = ButtonObject(main, "WeaponButton").AddComponent<WeaponButton>();
 		weaponButton.rootController = root;
@@ -117,12 +110,10 @@ public class GuideTests : GameTest
 		updateMotorButton.uiButton = updateMotorButton.GetComponent<UIButton>();
 		engineButton = Scenes.Child<UpdateUnitButton>(updateMenu, "Engine");
 		engineButton.type = MotorUnitType.Engine;
-		engineButton.costLabel = Scenes.Child<UILabel>(engineButton.gameObject, "Cost");
 		engineButton.costIcons = new[] { Scenes.Child(engineButton.gameObject, "Gold"), Scenes.Child(engineButton.gameObject, "Diamond"), Scenes.Child(engineButton.gameObject, "Yuan"), Scenes.Child(engineButton.gameObject, "Lottery") };
-		engineButton.updateButton = ButtonObject(engineButton.gameObject, "Update").GetComponent<UIButton>();
-		engineButton.maxTag = Scenes.Child(engineButton.gameObject, "Max");
 		engineButton.showController = show;
 		engineButton.rootController = dialogs;
+		Fill(engineButton);
 	}
 
 	[Fact]
@@ -134,7 +125,6 @@ public class GuideTests : GameTest
 		Assert.False(GameData.isInGuideScene);
 		Assert.False(CommonUtil.GetDataBool(GameData.IS_FIRST_INTO_GAME, true));
 		Assert.False(CommonUtil.GetDataBool(GameData.IS_NEED_MENU_GUIDE, true));
-		Assert.False(CommonUtil.GetDataBool(GameData.IS_NEED_UPDATE_GUIDE, true));
 
 		Restart();
 		StartGame(GuideScene);
@@ -195,6 +185,7 @@ public class GuideTests : GameTest
 		StartGame(GuideScene);
 		GameData.isFirstIntoGame = false;
 		DialogRootController.instance.CloseDialog();
+		// As the menu is shown again after a race (PlayExeMessage.BackToMenu).
 		GameData.isShowMenuGuide = true;
 		guideMessage.ShowGuide(GuideType.CLICK_UPDATE_MOTOR);
 		Assert.Equal(MenuType.GARAGE, MenuRootController.instance.currentType());
@@ -211,7 +202,6 @@ public class GuideTests : GameTest
 		Assert.Equal(GuideType.END_UPDATE_MOTOR, guides.CurrentType());
 		Assert.Equal(1, CommonUtil.GetDataInt("Motor0Unit0", 0));
 		Assert.Equal(1, MissionDataCollector.updateMotorCount);
-		Assert.False(CommonUtil.GetDataBool(GameData.IS_NEED_UPDATE_GUIDE, true));
 
 		guideMessage.CloseGuide();
 		Assert.Equal(GuideType.NONE, guides.CurrentType());

@@ -13,6 +13,15 @@ public class LotteryTests : GameTest
 		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
 	}
 
+	/// <summary>Gives each unset widget or object field of the component a child of its own, as the inspector links them.</summary>
+	private static T Fill<T>(T c) where T : Component
+	{
+		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
+			if (f.GetValue(c) == null && f.FieldType == typeof(GameObject)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name));
+			else if (f.GetValue(c) == null && f.FieldType.Assembly == typeof(UILabel).Assembly && typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name).AddComponent(f.FieldType));
+		return c;
+	}
+
 	private static T Button<T>(GameObject parent, string name) where T : Component
 	{
 		GameObject go = Scenes.Child(parent, name);
@@ -31,7 +40,6 @@ public class LotteryTests : GameTest
 		return prize;
 	}
 
-	/// <summary>The lottery buttons of MAIN and GARAGE, and the LOTTERY menu with one draw button, bike 2 won by lottery.</summary>
 	private static void LotteryScene(LotteryCostType costType, int costCount, int lotteryCount, params (LotteryType type, int index, int count, int weight)[] prizes)
 	{
 		MenuRootController root = GameObject.Find("MenuRoot").GetComponent<MenuRootController>();
@@ -80,17 +88,12 @@ public class LotteryTests : GameTest
 			start.lotteryDatas[i] = Prize(panel.gameObject, prizes[i].type, prizes[i].index, prizes[i].count, prizes[i].weight);
 			ItemLotteryAnimation card = Scenes.Child<ItemLotteryAnimation>(panel.gameObject, "PrizeItem" + i);
 			card.fatherUIPanel = panel;
-			card.PrizeBG = Scenes.Child(card.gameObject, "PrizeBG");
-			card.Prize = Scenes.Child(card.gameObject, "Prize");
 			card.ResetTagert = start.gameObject;
+			Fill(card);
 			start.PrizeItems[i] = card.gameObject;
 		}
-		start.scrollBar = Scenes.Child<UIScrollBar>(lottery, "ScrollBar");
 		start.scrollView = panel.gameObject.AddComponent<UIScrollView>();
-		start.costLabel = Scenes.Child<UILabel>(start.gameObject, "Cost");
-		start.coinIcon = Scenes.Child(start.gameObject, "CoinIcon");
-		start.diamondIcon = Scenes.Child(start.gameObject, "DiamondIcon");
-		start.infoLabel = Scenes.Child<UILabel>(start.gameObject, "Info");
+		Fill(start);
 	}
 
 	private static void OpenLottery()

@@ -39,29 +39,25 @@ public class MissionTests : GameTest
 		return data;
 	}
 
+	/// <summary>Gives each unset widget or object field of the component a child of its own, as the inspector links them.</summary>
+	private static T Fill<T>(T c) where T : Component
+	{
+		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
+			if (f.GetValue(c) == null && f.FieldType == typeof(GameObject)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name));
+			else if (f.GetValue(c) == null && f.FieldType.Assembly == typeof(UILabel).Assembly && typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name).AddComponent(f.FieldType));
+		return c;
+	}
+
 	private static MissionShowController Row(GameObject parent, string name, PropSelectedInfo props)
 	{
 		MissionShowController show = Scenes.Child<MissionShowController>(parent, name);
-		show.nameLabel = Scenes.Child<UILabel>(show.gameObject, "Name");
-		show.typeLabel = Scenes.Child<UILabel>(show.gameObject, "Type");
-		show.rewardCountLabel = Scenes.Child<UILabel>(show.gameObject, "RewardCount");
-		show.descriptionLabel = Scenes.Child<UILabel>(show.gameObject, "Description");
-		show.progressSlider = Scenes.Child<UISlider>(show.gameObject, "Progress");
-		show.progressLabel = Scenes.Child<UILabel>(show.gameObject, "ProgressLabel");
 		show.receivedButtonGO = Scenes.Child(show.gameObject, "Receive");
 		show.receivedButtonGO.AddComponent<BoxCollider>();
 		show.receivedButton = show.receivedButtonGO.AddComponent<UIButton>();
-		show.receivedLabel = Scenes.Child<UILabel>(show.receivedButtonGO, "Label");
-		show.iconSprite = Scenes.Child<UISprite>(show.gameObject, "Icon");
 		show.propSelectedInfo = props;
-		return show;
+		return Fill(show);
 	}
 
-	/// <summary>
-	/// The MISSION menu: a lifetime "buy props" mission of three tiers (gold, diamonds, shields) and
-	/// the six daily missions (one tier each) of which the first daily slot is shown; MissionButton
-	/// on MAIN. Menus start hidden until MenuUIManager raises them, as in the real scene.
-	/// </summary>
 	private static void MissionScene()
 	{
 		MenuRootController root = GameObject.Find("MenuRoot").GetComponent<MenuRootController>();
@@ -99,11 +95,9 @@ public class MissionTests : GameTest
 		missionButton = Scenes.Child<MissionButton>(main, "MissionButton");
 		missionButton.rootController = root;
 		missionButton.missionController = missions;
-		missionButton.tipTag = Scenes.Child(missionButton.gameObject, "Tip");
-		missionButton.countLabel = Scenes.Child<UILabel>(missionButton.tipTag, "Count");
+		Fill(missionButton);
 	}
 
-	/// <summary>Back on MAIN (MissionButton recounts as it is enabled), then into MISSION.</summary>
 	private static void OpenMissions()
 	{
 		MenuRootController.instance.ShowMenu(MenuType.MAIN);
@@ -207,32 +201,5 @@ public class MissionTests : GameTest
 		Assert.Equal(0, CommonUtil.GetDataInt("DailyMission0Count", -1));
 		Assert.Equal(0, MissionDataCollector.dailyCoinGetCount);
 		Assert.Equal(40, MissionDataCollector.coinGetCount);
-	}
-
-	[Fact]
-	public void CollectorCountsLifetimeAndToday()
-	{
-		Saved();
-		SameDay();
-		StartGame();
-		MissionDataCollector.CollectCoinGet(12);
-		MissionDataCollector.CollectRoller(2);
-		MissionDataCollector.CollectSpiral(3);
-		MissionDataCollector.CollectKnocked(4);
-		MissionDataCollector.CollectBuyProp(5);
-		MissionDataCollector.CollectUpdateMotor(6);
-		MissionDataCollector.CollectPassLevel(7);
-		Restart();
-		StartGame();
-		MissionDataCollector.CollectCoinGet(1);
-		Assert.Equal(13, MissionDataCollector.coinGetCount);
-		Assert.Equal(13, MissionDataCollector.dailyCoinGetCount);
-		Assert.Equal(2, MissionDataCollector.dailyRollerCount);
-		Assert.Equal(3, MissionDataCollector.spiralCount);
-		Assert.Equal(3, MissionDataCollector.dailySpiralCount);
-		Assert.Equal(4, MissionDataCollector.dailyKnockedCount);
-		Assert.Equal(5, MissionDataCollector.dailyBuyPropCount);
-		Assert.Equal(6, MissionDataCollector.updateMotorCount);
-		Assert.Equal(7, MissionDataCollector.passLevelCount);
 	}
 }

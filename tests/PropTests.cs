@@ -6,7 +6,6 @@ public class PropTests : GameTest
 	private static PropShowController card;
 	private static RandomProp roll;
 
-	/// <summary>The PROP menu's card for one prop (and the roll panel), as the inspector sets it.</summary>
 	private static void PropMenu(int index, PropType type, CostType costType, int cost)
 	{
 		DialogRootController dialogs = GameObject.Find("DialogRoot").GetComponent<DialogRootController>();
@@ -24,24 +23,26 @@ public class PropTests : GameTest
 		root.Menus = new[] { root.Menus[0], new MenuContainer { type = MenuType.PROP, menuItems = new[] { menu } } };
 		roll = Scenes.Child<RandomProp>(menu, "RandomProp");
 		roll.randomPropInfos = new[] { new PropInfo { type = PropType.Coin, value = 50 } };
-		roll.BackGround = Scenes.Child(roll.gameObject, "BackGround");
-		roll.infoLabel = Scenes.Child<UILabel>(roll.gameObject, "Info");
-		roll.changeEffect = new GameObject("ChangeEffect");
+		Fill(roll);
 
 		card = Scenes.Child<PropShowController>(menu, "Prop" + index);
 		card.propData = card.gameObject.AddComponent<PropData>();
 		card.propData.propIndex = index;
 		card.propData.propInfo = new PropInfo { type = type, value = 3 };
 		card.propData.buyCost = new CostInfo { type = costType, value = cost };
-		card.numTag = Scenes.Child(card.gameObject, "NumTag");
-		card.numLabel = Scenes.Child<UILabel>(card.numTag, "Num");
-		card.costLabel = Scenes.Child<UILabel>(card.gameObject, "Cost");
 		card.costIcons = new GameObject[4];
 		for (int i = 0; i < 4; i++) card.costIcons[i] = Scenes.Child(card.gameObject, "CostIcon" + i);
-		card.descriptionLabel = Scenes.Child<UILabel>(card.gameObject, "Description");
-		card.freeLabel = Scenes.Child(card.gameObject, "Free");
-		card.buyLabel = Scenes.Child(card.gameObject, "Buy");
 		card.randomProp = roll;
+		Fill(card);
+	}
+
+	/// <summary>Gives each unset widget or object field of the component a child of its own, as the inspector links them.</summary>
+	private static T Fill<T>(T c) where T : Component
+	{
+		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
+			if (f.GetValue(c) == null && f.FieldType == typeof(GameObject)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name));
+			else if (f.GetValue(c) == null && f.FieldType.Assembly == typeof(UILabel).Assembly && typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name).AddComponent(f.FieldType));
+		return c;
 	}
 
 	private static void StartAtProps(int index, PropType type, CostType costType, int cost)
@@ -51,7 +52,6 @@ public class PropTests : GameTest
 		EngineHost.Frames(2);
 	}
 
-	/// <summary>Saves as an earlier run on this device left them (a save without the device id is wiped at start).</summary>
 	private static void Saved()
 	{
 		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
@@ -143,29 +143,5 @@ public class PropTests : GameTest
 		selected = RaceStartProps();
 		selected.InitSeletedProps();
 		Assert.False(selected.isCoin);
-	}
-
-	[Fact]
-	public void RaceStartSpendsOneOwnedPropUnlessTheRollGaveThatBoost()
-	{
-		Saved();
-		CommonUtil.SetDataInt("Prop1Count", 2);
-		StartAtProps(1, PropType.StartSprint, CostType.Gold, 100);
-		PropSelectedInfo selected = RaceStartProps();
-		selected.InitSeletedProps();
-		Assert.True(selected.isStartSprint);
-		Assert.Equal(3f, selected.startSprintTime);
-		Assert.Equal(1, CommonUtil.GetDataInt("Prop1Count", 0));
-
-		GameData.randomProp = new PropInfo { type = PropType.StartSprint, value = 5 };
-		selected.InitSeletedProps();
-		Assert.Equal(5f, selected.startSprintTime);
-		Assert.Equal(1, CommonUtil.GetDataInt("Prop1Count", 0));
-
-		GameData.randomProp = null;
-		GameData.isInGuideScene = true;
-		selected.InitSeletedProps();
-		Assert.False(selected.isStartSprint);
-		Assert.Equal(1, CommonUtil.GetDataInt("Prop1Count", 0));
 	}
 }

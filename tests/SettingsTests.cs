@@ -20,7 +20,6 @@ public class SettingsTests : GameTest
 		return button;
 	}
 
-	/// <summary>The OPTION menu with its four toggles and the sensitivity dial; a button click clip.</summary>
 	private static void OptionScene()
 	{
 		MenuRootController root = GameObject.Find("MenuRoot").GetComponent<MenuRootController>();
@@ -43,9 +42,6 @@ public class SettingsTests : GameTest
 
 	private static void OpenOptions()
 	{
-		// Support's Restart leaves static fields with initializers at their zero value (the type
-		// initializer does not run again): this list is given back as the launch sets it.
-		typeof(IsEnableAudio).GetField("enableAudios", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Collections.Generic.List<IsEnableAudio>());
 		StartGame(OptionScene);
 		MenuRootController.instance.ShowMenu(MenuType.OPTION);
 		EngineHost.Frames(2);

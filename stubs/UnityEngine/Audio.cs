@@ -16,7 +16,6 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public bool mute;
 		public bool loop;
-		public bool playOnAwake = true;
 		public float time;
 		/// <summary>Playing lasts the clip's length on unscaled time, unless it loops.</summary>
 		public bool isPlaying { get { return playing && (loop || clip == null || Time.realtimeSinceStartup - startedAt < clip.length); } }
@@ -27,7 +26,6 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
 		public AudioClip lastOneShot;
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) { }
 	}
 
 	public class AudioListener : Behaviour
@@ -55,13 +53,11 @@ namespace UnityEngine
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length { get { return clip == null ? 0f : clip.length; } }
-		public float normalizedTime { get { return length == 0f ? 0f : time / length; } set { time = value * length; } }
 	}
 
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		public List<AnimationState> states = new List<AnimationState>();
 
@@ -76,7 +72,6 @@ namespace UnityEngine
 		}
 		public void AddClip(AnimationClip c, string name) { states.Add(new AnimationState { name = name, clip = c }); }
 		public bool isPlaying { get { return states.Exists(s => s.enabled && (s.wrapMode == WrapMode.Loop || s.time < s.length)); } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled && (s.wrapMode == WrapMode.Loop || s.time < s.length); }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
 		public bool Play(string name, PlayMode mode)
@@ -92,8 +87,6 @@ namespace UnityEngine
 		public void CrossFade(string name, float fadeLength) { Play(name); }
 		public void Stop() { foreach (AnimationState s in states) s.enabled = false; }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; }
-		public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
-		public void Sample() { }
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 
 		void Update()
@@ -124,6 +117,5 @@ namespace UnityEngine
 					return Mathf.Lerp(keys[i - 1].value, keys[i].value, (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
 			return keys[keys.Length - 1].value;
 		}
-		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
 	}
 }

@@ -372,14 +372,14 @@ namespace UnityEngine
 
 		// ---- scenes ----
 
-		internal static AsyncOperation RequestLoad(string name, bool async)
+		internal static AsyncOperation RequestLoad(string name)
 		{
 			if (!scenes.ContainsKey(name))
 			{
 				Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
 				return new AsyncOperation();
 			}
-			pendingLoad = new AsyncOperation { sceneName = name, waitOneFrame = async };
+			pendingLoad = new AsyncOperation { sceneName = name, waitOneFrame = true };
 			return pendingLoad;
 		}
 

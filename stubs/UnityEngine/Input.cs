@@ -16,17 +16,12 @@ namespace UnityEngine
 		public static readonly bool[] mouseButtonsUp = new bool[3];
 		public static Vector3 acceleration;
 		public static Vector3 mousePosition;
-		public static bool multiTouchEnabled = true;
 		public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key) || keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetMouseButton(int button) { return mouseButtons[button]; }
 		public static bool GetMouseButtonDown(int button) { return mouseButtonsDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return mouseButtonsUp[button]; }
-		public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
-		public static int touchCount { get { return 0; } }
 
 		internal static void EndFrame()
 		{
@@ -62,8 +57,6 @@ namespace UnityEngine
 		public static void DrawRay(Vector3 from, Vector3 direction) { }
 		public static void DrawRay(Ray r) { }
 		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 
 	public static class Handheld

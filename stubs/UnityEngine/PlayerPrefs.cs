@@ -40,8 +40,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Data.floats[key] = value; }
 		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return Data.floats.TryGetValue(key, out float v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return Data.strings.ContainsKey(key) || Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key); }
-		public static void DeleteKey(string key) { Data.strings.Remove(key); Data.ints.Remove(key); Data.floats.Remove(key); }
 		public static void DeleteAll() { store = new Store(); }
 
 		public static void Save()

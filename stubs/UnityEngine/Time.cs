@@ -12,13 +12,10 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float unscaledTime { get { return realtimeSinceStartup; } }
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = EngineHost.Step;
-		public static float maximumDeltaTime = 0.3333333f;
-		public static float fixedTime { get { return time; } }
 		private static float levelLoadTime;
 
 		internal static void Advance()
@@ -48,12 +45,9 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = string.Empty;
 		public static int targetFrameRate = -1;
 		public static bool isPlaying { get { return true; } }
-		public static bool isLoadingLevel { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isQuitting { get; private set; }
 
-		public static void LoadLevel(string name) { EngineHost.RequestLoad(name, false); }
-		public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.RequestLoad(name, true); }
+		public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.RequestLoad(name); }
 		public static void Quit() { isQuitting = true; Debug.Log("Application.Quit"); }
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 	}
@@ -72,11 +66,8 @@ namespace UnityEngine
 	{
 		public static int width = 1280;
 		public static int height = 720;
-		public static float dpi = 160f;
-		public static int sleepTimeout;
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public static class SystemInfo
 	{
@@ -91,6 +82,5 @@ namespace UnityEngine
 			}
 		}
 		public static int processorCount { get { return Environment.ProcessorCount; } }
-		public static string deviceModel { get { return "stand-in"; } }
 	}
 }
