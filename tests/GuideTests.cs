@@ -11,20 +11,6 @@ public class GuideTests : GameTest
 	private static UpdateMotorButton updateMotorButton;
 	private static UpdateUnitButton engineButton;
 
-	private static void Saved()
-	{
-		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
-	}
-
-	/// <summary>Gives each unset widget or object field of the component a child of its own, as the inspector links them.</summary>
-	private static T Fill<T>(T c) where T : Component
-	{
-		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
-			if (f.GetValue(c) == null && f.FieldType == typeof(GameObject)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name));
-			else if (f.GetValue(c) == null && f.FieldType.Assembly == typeof(UILabel).Assembly && typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name).AddComponent(f.FieldType));
-		return c;
-	}
-
 	private static GameObject ButtonObject(GameObject parent, string name)
 	{
 		GameObject go = Scenes.Child(parent, name);

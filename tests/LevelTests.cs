@@ -169,7 +169,7 @@ public class LevelTests : GameTest
 	static LevelScene StartLevels(int[] seasonStars = null, int level1Stars = 21)
 	{
 		LevelScene scene = null;
-		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
+		Saved();
 		CommonUtil.SetDataBool(GameData.IS_FIRST_INTO_GAME, false);
 		Restart();
 		StartGame(() => scene = BuildLevels(seasonStars, level1Stars));

@@ -15,7 +15,7 @@ public class LoginRewardTests : GameTest
 	/// <summary>A returning player (not first into the game) whose last claim was on `last` with `count` claims that week.</summary>
 	static void SaveLastClaim(DateTime last, int count)
 	{
-		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
+		Saved();
 		CommonUtil.SetDataBool(GameData.IS_FIRST_INTO_GAME, false);
 		CommonUtil.SetDataInt(GameData.LOGIN_YEAR, calendar.GetYear(last));
 		CommonUtil.SetDataInt(GameData.LOGIN_WEEK_OF_YEAR, Week(last));

@@ -8,20 +8,6 @@ public class LotteryTests : GameTest
 	private static OtherLotteryButton otherButton;
 	private static LotteryStartButton start;
 
-	private static void Saved()
-	{
-		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
-	}
-
-	/// <summary>Gives each unset widget or object field of the component a child of its own, as the inspector links them.</summary>
-	private static T Fill<T>(T c) where T : Component
-	{
-		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
-			if (f.GetValue(c) == null && f.FieldType == typeof(GameObject)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name));
-			else if (f.GetValue(c) == null && f.FieldType.Assembly == typeof(UILabel).Assembly && typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name).AddComponent(f.FieldType));
-		return c;
-	}
-
 	private static T Button<T>(GameObject parent, string name) where T : Component
 	{
 		GameObject go = Scenes.Child(parent, name);

@@ -10,11 +10,6 @@ public class MissionTests : GameTest
 	private static AllMissionsController missions;
 	private static MissionButton missionButton;
 
-	private static void Saved()
-	{
-		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
-	}
-
 	/// <summary>Today's login reward already claimed: the same day as far as RewardDate knows.</summary>
 	private static void SameDay()
 	{
@@ -37,15 +32,6 @@ public class MissionTests : GameTest
 		data.type = type;
 		data.missinInfo = tiers;
 		return data;
-	}
-
-	/// <summary>Gives each unset widget or object field of the component a child of its own, as the inspector links them.</summary>
-	private static T Fill<T>(T c) where T : Component
-	{
-		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
-			if (f.GetValue(c) == null && f.FieldType == typeof(GameObject)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name));
-			else if (f.GetValue(c) == null && f.FieldType.Assembly == typeof(UILabel).Assembly && typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name).AddComponent(f.FieldType));
-		return c;
 	}
 
 	private static MissionShowController Row(GameObject parent, string name, PropSelectedInfo props)

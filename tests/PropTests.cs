@@ -36,25 +36,11 @@ public class PropTests : GameTest
 		Fill(card);
 	}
 
-	/// <summary>Gives each unset widget or object field of the component a child of its own, as the inspector links them.</summary>
-	private static T Fill<T>(T c) where T : Component
-	{
-		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
-			if (f.GetValue(c) == null && f.FieldType == typeof(GameObject)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name));
-			else if (f.GetValue(c) == null && f.FieldType.Assembly == typeof(UILabel).Assembly && typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name).AddComponent(f.FieldType));
-		return c;
-	}
-
 	private static void StartAtProps(int index, PropType type, CostType costType, int cost)
 	{
 		StartGame(() => PropMenu(index, type, costType, cost));
 		MenuRootController.instance.ShowMenu(MenuType.PROP);
 		EngineHost.Frames(2);
-	}
-
-	private static void Saved()
-	{
-		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
 	}
 
 	private static PropSelectedInfo RaceStartProps()

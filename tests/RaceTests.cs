@@ -8,8 +8,7 @@ public class RaceTests : GameTest
 
 	public RaceTests()
 	{
-		// Saves made before the first start belong to this device.
-		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
+		Saved();
 	}
 
 	static void Menu(LevelType type, int players, int laps)

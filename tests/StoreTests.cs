@@ -270,7 +270,7 @@ public class StoreTests : GameTest
 
 	private static void SaveUnlocked(params int[] motors)
 	{
-		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
+		Saved();
 		foreach (int i in motors) CommonUtil.SetDataBool("Motor" + i + "Lock", false);
 	}
 

@@ -62,6 +62,21 @@ public abstract class GameTest : IDisposable
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
+	/// <summary>Saves written before the first start belong to this device, so the start keeps them.</summary>
+	protected static void Saved()
+	{
+		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
+	}
+
+	/// <summary>Gives each unset widget or object field of the component a child of its own, as the inspector links them.</summary>
+	protected static T Fill<T>(T c) where T : Component
+	{
+		foreach (FieldInfo f in typeof(T).GetFields())
+			if (f.GetValue(c) == null && f.FieldType == typeof(GameObject)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name));
+			else if (f.GetValue(c) == null && f.FieldType.Assembly == typeof(UILabel).Assembly && typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, Scenes.Child(c.gameObject, f.Name).AddComponent(f.FieldType));
+		return c;
+	}
+
 	protected static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();

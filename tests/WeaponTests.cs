@@ -80,7 +80,7 @@ public class WeaponTests : GameTest
 	static WeaponScene StartWeapons()
 	{
 		WeaponScene scene = null;
-		CommonUtil.SetDataString(GameData.GAME_DATA_KEY, SystemInfo.deviceUniqueIdentifier);
+		Saved();
 		CommonUtil.SetDataBool(GameData.IS_FIRST_INTO_GAME, false);
 		Restart();
 		StartGame(() => scene = BuildWeapons());
