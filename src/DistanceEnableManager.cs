@@ -14,7 +14,11 @@ public class DistanceEnableManager : MonoBehaviour
     void Start()
     {
         manager = this;
-        objs = new List<DistanceEnable>();
+        // Keeps what registered through Add before this Start.
+        if(objs == null)
+        {
+            objs = new List<DistanceEnable>();
+        }
 
     }
 

@@ -20,7 +20,7 @@ public class FollowTrans : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        thisTransform.position = transform.position;
+        thisTransform.position = target.position;
 	}
 
     /// <summary>

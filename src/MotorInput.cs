@@ -227,9 +227,10 @@ public class MotorInput : MonoBehaviour {
 	
 	private float lastDistance = -1f;
 	/// <summary>
-	/// The bike counts as riding the wrong way when race distance dropped by more than 0.7 since
-	/// the last check. For example, going from 120.0 to 119.0 gives 120 − 119 = 1 &gt; 0.7, which
-	/// counts. A lastDistance of -1 means no sample has been taken yet.
+	/// RacerDistance is the distance left, so the bike counts as riding the wrong way when it grew
+	/// by more than 0.7 since the last check. For example, going from 119.0 to 120.0 gives
+	/// 119 − 120 = -1 &lt; -0.7, which counts. A lastDistance of -1 means no sample has been
+	/// taken yet.
 	/// </summary>
 	private void CheckWrongWay() {
 		if (isResetState) {

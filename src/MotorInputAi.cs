@@ -120,8 +120,8 @@ public class MotorInputAi : MotorInput
 
     void CheckPlayerPos()
     {
-        // Positive means this rider is ahead of the player. With a 30-unit band each way, 45 ahead
-        // gives the trailing set and 10 ahead gives the near set.
+        // RacerDistance is the distance left, so positive means this rider is behind the player.
+        // With a 30-unit band each way, 45 behind gives the trailing set and 10 behind the near set.
         float dis = rr.RacerDetail.RacerDistance - GameStaticData.playerDetail.RacerDistance;
         if (dis > 30)
         {

@@ -43,6 +43,7 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 	}
 
+	[System.Serializable]
 	public class AnimationState
 	{
 		public string name;
@@ -89,7 +90,7 @@ namespace UnityEngine
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; }
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 
-		void Update()
+		internal void Step()
 		{
 			foreach (AnimationState s in states)
 				if (s.enabled) s.time += Time.deltaTime * s.speed;

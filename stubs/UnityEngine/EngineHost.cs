@@ -97,6 +97,10 @@ namespace UnityEngine
 			live = behaviours.Where(b => b.started).ToArray();
 			Each(live, "FixedUpdate");
 			Each(live, "Update");
+			// Animations advance with the frame, as the engine's animation step does.
+			foreach (GameObject go in objects.ToArray())
+				foreach (Component c in go.components)
+					if (c is Animation a && a.isActiveAndEnabled && !a.destroyed) a.Step();
 			RunInvokes();
 			RunCoroutines(false);
 			Each(live, "LateUpdate");
@@ -361,13 +365,14 @@ namespace UnityEngine
 
 		private static void RunInvokes()
 		{
+			// A rate shorter than a frame is caught up within the frame.
 			foreach (InvokeEntry i in invokes.ToArray())
-			{
-				if (!invokes.Contains(i) || i.due > Time.time + 0.00001f) continue;
-				if (i.repeat < 0) invokes.Remove(i);
-				else i.due += Math.Max(i.repeat, Step);
-				if (!i.target.destroyed && i.target.gameObject.activeInHierarchy) Call(i.target, i.methodName, null, false);
-			}
+				while (invokes.Contains(i) && i.due <= Time.time + 0.00001f)
+				{
+					if (i.repeat < 0) invokes.Remove(i);
+					else i.due += i.repeat > 0 ? i.repeat : Step;
+					if (!i.target.destroyed && i.target.gameObject.activeInHierarchy) Call(i.target, i.methodName, null, false);
+				}
 		}
 
 		// ---- scenes ----
