@@ -100,9 +100,12 @@ public class AttackTests : RaceTest
 
 		Fire(use.gameObject);
 		Assert.Equal(0, CommonUtil.GetDataInt("Prop6Count", -1));
-		EngineHost.RunUntil(() => use.uiButton.isEnabled, 250);
+		// The 2 s cooldown: a tap at 1.98 s is ignored, one at 2 s fires.
+		EngineHost.Frames(99);
+		Assert.Null(Fire(use.gameObject));
+		EngineHost.Frame();
 		Assert.True(use.buyTip.activeSelf);
-		Fire(use.gameObject);
+		Assert.NotNull(Fire(use.gameObject));
 		Assert.Equal(15, CommonUtil.GetDataInt("DiamondCount", 0));
 		EngineHost.RunUntil(() => use.uiButton.isEnabled, 250);
 		Fire(use.gameObject);

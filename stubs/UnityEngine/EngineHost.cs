@@ -148,15 +148,8 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(mb.GetType(), name);
 			if (m == null) return false;
 			object result = InvokeMethod(mb, m, value, withValue);
-			if (result is IEnumerator routine) StartCoroutine(mb, routine, name);
+			if (result is IEnumerator routine) StartCoroutine(mb, routine);
 			return true;
-		}
-
-		internal static object Invoke(MonoBehaviour mb, string name, object value)
-		{
-			MethodInfo m = FindMethod(mb.GetType(), name);
-			if (m == null) { Debug.LogError("Coroutine '" + name + "' couldn't be started!"); return null; }
-			return InvokeMethod(mb, m, value, value != null);
 		}
 
 		private static object InvokeMethod(MonoBehaviour mb, MethodInfo m, object value, bool withValue)
@@ -298,22 +291,13 @@ namespace UnityEngine
 
 		// ---- coroutines and invokes ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			if (routine == null) { co.done = true; return co; }
 			coroutines.Add(co);
 			Advance(co);
 			return co;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.owner == owner && which(c)).ToArray())
-			{
-				c.done = true;
-				coroutines.Remove(c);
-			}
 		}
 
 		private static void Advance(Coroutine co)
@@ -333,7 +317,7 @@ namespace UnityEngine
 			}
 			object y = co.routine.Current;
 			if (y is WaitForSeconds w) co.waitFor = new Due { time = Time.time + w.seconds };
-			else if (y is IEnumerator nested) co.waitFor = StartCoroutine(co.owner, nested, null);
+			else if (y is IEnumerator nested) co.waitFor = StartCoroutine(co.owner, nested);
 			else co.waitFor = y;
 			co.yieldFrame = Time.frameCount;
 		}
@@ -410,7 +394,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Loads a registered scene at once: every object not kept by DontDestroyOnLoad goes, then the builder runs.</summary>
-		public static void LoadNow(string name)
+		private static void LoadNow(string name)
 		{
 			foreach (GameObject go in objects.Where(g => g.transform.parent == null && !g.keepOnLoad).ToArray()) DestroyNow(go);
 			destroys.RemoveAll(d => d.Key.destroyed);

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		/// <summary>Keys the host holds down this frame, and those it pressed on this frame.</summary>
 		public static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-		public static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
 		public static readonly bool[] mouseButtons = new bool[3];
 		public static readonly bool[] mouseButtonsDown = new bool[3];
 		public static readonly bool[] mouseButtonsUp = new bool[3];
@@ -32,7 +31,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			keysDown.Clear();
-			keysHeld.Clear();
 			axes.Clear();
 			acceleration = Vector3.zero;
 			mousePosition = Vector3.zero;
@@ -43,11 +41,8 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static Color color = Color.white;
-		public static int depth;
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
-		public static void Label(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return false; }
 	}
 
 	public static class Gizmos

@@ -4,7 +4,6 @@
 namespace UnityEngine
 {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
 
 	public class Rigidbody : Component
 	{
@@ -15,18 +14,9 @@ namespace UnityEngine
 		public float drag;
 		public float angularDrag = 0.05f;
 		public bool isKinematic;
-		public bool useGravity = true;
-		public bool freezeRotation;
-		public RigidbodyInterpolation interpolation;
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += mode == ForceMode.VelocityChange ? force : force / mass * (mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime); }
 		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * force, mode); }
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { }
 		public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force) { }
-		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	public class Collider : Component
@@ -73,13 +63,13 @@ namespace UnityEngine
 
 	public struct WheelFrictionCurve
 	{
-		public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness;
+		public float extremumSlip, asymptoteSlip, asymptoteValue, stiffness;
 	}
 
 	public struct WheelHit
 	{
-		public Vector3 point, normal, forwardDir, sidewaysDir;
-		public float force, forwardSlip, sidewaysSlip;
+		public Vector3 point, normal;
+		public float force, sidewaysSlip;
 		public Collider collider;
 	}
 
@@ -103,13 +93,12 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
+		public Collider thisCollider;
 	}
 
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
 		public ContactPoint[] contacts = new ContactPoint[0];
 		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
@@ -151,7 +140,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = -1) { return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = -1) { hit = new RaycastHit(); return false; }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = -1) { hit = new RaycastHit(); return false; }
@@ -161,7 +149,5 @@ namespace UnityEngine
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = -1) { hit = new RaycastHit(); return false; }
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = -1) { hit = new RaycastHit(); return false; }
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1) { return new Collider[0]; }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 	}
 }

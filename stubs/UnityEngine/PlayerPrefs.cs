@@ -16,7 +16,6 @@ namespace UnityEngine
 		{
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 		}
 
 		private static Store store;
@@ -35,11 +34,7 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { return Data.strings.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { Data.ints[key] = value; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Data.ints.TryGetValue(key, out int v) ? v : defaultValue; }
-		public static void SetFloat(string key, float value) { Data.floats[key] = value; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Data.floats.TryGetValue(key, out float v) ? v : defaultValue; }
 		public static void DeleteAll() { store = new Store(); }
 
 		public static void Save()

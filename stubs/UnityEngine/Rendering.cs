@@ -3,7 +3,6 @@
 namespace UnityEngine
 {
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Texture : Object { public int width = 1, height = 1; }
 	public class Texture2D : Texture
@@ -13,7 +12,6 @@ namespace UnityEngine
 	public class RenderTexture : Texture { }
 	public class Shader : Object
 	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object
@@ -30,8 +28,6 @@ namespace UnityEngine
 		public void SetTextureOffset(string property, Vector2 offset) { values[property + "_ST"] = offset; if (property == "_MainTex") mainTextureOffset = offset; }
 		public void SetColor(string property, Color c) { values[property] = c; if (property == "_Color") color = c; }
 		public Color GetColor(string property) { return values.TryGetValue(property, out object v) ? (Color)v : color; }
-		public void SetFloat(string property, float f) { values[property] = f; }
-		public float GetFloat(string property) { return values.TryGetValue(property, out object v) ? (float)v : 0f; }
 	}
 
 	public class Mesh : Object
@@ -68,15 +64,6 @@ namespace UnityEngine
 	public class ParticleRenderer : Renderer { }
 
 	public class ParticleEmitter : Component { public bool emit = true; public float minSize, maxSize, minEnergy, maxEnergy; public void Emit() { } public void ClearParticles() { } }
-	public class ParticleSystem : Component
-	{
-		public bool isPlaying { get; private set; }
-		public bool loop = true;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Clear() { }
-		public void Emit(int count) { }
-	}
 
 	public class Camera : Behaviour
 	{
@@ -84,9 +71,7 @@ namespace UnityEngine
 		public float depth;
 		public float[] layerCullDistances = new float[32];
 		public static Camera main { get { GameObject g = GameObject.FindGameObjectWithTag("MainCamera"); return g == null ? null : g.GetComponent<Camera>(); } }
-		public static Camera current { get { return main; } }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(transform.position, transform.forward); }
-		public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 l = transform.InverseTransformPoint(p); return new Vector3(0.5f + l.x / 2f, 0.5f + l.y / 2f, l.z); }
 	}
 
 	public enum LightType { Spot, Directional, Point }

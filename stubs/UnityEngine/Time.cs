@@ -38,17 +38,13 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer, LinuxPlayer }
-
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = string.Empty;
 		public static int targetFrameRate = -1;
-		public static bool isPlaying { get { return true; } }
-		public static bool isQuitting { get; private set; }
 
 		public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.RequestLoad(name); }
-		public static void Quit() { isQuitting = true; Debug.Log("Application.Quit"); }
+		public static void Quit() { Debug.Log("Application.Quit"); }
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 	}
 
