@@ -181,6 +181,7 @@ public class AttackTests : RaceTest
 		Bike.SendMessage("OnCollisionEnter", new Collision { collider = obstacle.GetComponent<Collider>() });
 		Assert.True(Player.isCrash);
 		Assert.Equal(1, GameData.selectedLevel.DamageCount);
+		Assert.Equal(1, Handheld.vibrations);
 		Tap(RaceScene.Info.resetButton);
 		PlayExeMessage.instance.ResetGame();
 		EngineHost.Frames(95);
@@ -195,6 +196,13 @@ public class AttackTests : RaceTest
 		Assert.NotEqual(shown, body.enabled);
 		EngineHost.Frames(50);
 		Assert.True(body.enabled);
+
+		// With shock turned off in the settings, a crash no longer vibrates.
+		GameData.isShockOpened = false;
+		Drive(Bike, 100f, 3);
+		Bike.SendMessage("OnCollisionEnter", new Collision { collider = obstacle.GetComponent<Collider>() });
+		Assert.True(Player.isCrash);
+		Assert.Equal(1, Handheld.vibrations);
 	}
 
 	[Fact]
