@@ -324,12 +324,4 @@ public class GarageTests : GameTest
 	{
 		return new[] { Scenes.Child(parent, "Gold"), Scenes.Child(parent, "Diamond"), Scenes.Child(parent, "Yuan"), Scenes.Child(parent, "Lottery") };
 	}
-
-	private static T Button<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = Scenes.Child(parent, name);
-		go.AddComponent<BoxCollider>();
-		UIButton button = go.AddComponent<UIButton>();
-		return button as T ?? go.AddComponent<T>();
-	}
 }

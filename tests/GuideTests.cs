@@ -11,14 +11,6 @@ public class GuideTests : GameTest
 	private static UpdateMotorButton updateMotorButton;
 	private static UpdateUnitButton engineButton;
 
-	private static GameObject ButtonObject(GameObject parent, string name)
-	{
-		GameObject go = Scenes.Child(parent, name);
-		go.AddComponent<BoxCollider>();
-		go.AddComponent<UIButton>();
-		return go;
-	}
-
 	private static GameObject Menu(MenuRootController root, MenuType type)
 	{
 		GameObject menu = Scenes.Child(root.gameObject, type + "Menu");
@@ -85,12 +77,12 @@ public class GuideTests : GameTest
 		batCard.costIcons = new[] { Scenes.Child(batCard.gameObject, "Gold"), Scenes.Child(batCard.gameObject, "Diamond"), Scenes.Child(batCard.gameObject, "Yuan"), Scenes.Child(batCard.gameObject, "Lottery") };
 		Fill(batCard);
 
-		weaponButton = ButtonObject(main, "WeaponButton").AddComponent<WeaponButton>();
+		weaponButton = Button<WeaponButton>(main, "WeaponButton");
 		weaponButton.rootController = root;
 		weaponButton.iconUI = weaponButton.gameObject.AddComponent<UISprite>();
 		weaponButton.selectController = select;
 
-		updateMotorButton = ButtonObject(garageMenu, "UpdateMotorButton").AddComponent<UpdateMotorButton>();
+		updateMotorButton = Button<UpdateMotorButton>(garageMenu, "UpdateMotorButton");
 		updateMotorButton.rootController = root;
 		updateMotorButton.showController = show;
 		updateMotorButton.uiButton = updateMotorButton.GetComponent<UIButton>();

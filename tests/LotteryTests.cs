@@ -8,14 +8,6 @@ public class LotteryTests : GameTest
 	private static OtherLotteryButton otherButton;
 	private static LotteryStartButton start;
 
-	private static T Button<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = Scenes.Child(parent, name);
-		go.AddComponent<BoxCollider>();
-		go.AddComponent<UIButton>();
-		return go.AddComponent<T>();
-	}
-
 	private static LotteryData Prize(GameObject parent, LotteryType type, int index, int count, int weight)
 	{
 		LotteryData prize = Scenes.Child<LotteryData>(parent, "Prize" + type + index);

@@ -217,12 +217,4 @@ public class MenuTests : GameTest
 			mission = missionButton.gameObject;
 		});
 	}
-
-	private static T Button<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = Scenes.Child(parent, name);
-		go.AddComponent<BoxCollider>();
-		go.AddComponent<UIButton>();
-		return go.AddComponent<T>();
-	}
 }

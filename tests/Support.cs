@@ -77,6 +77,15 @@ public abstract class GameTest : IDisposable
 		return c;
 	}
 
+	/// <summary>A button as the scene has it: a collider for taps, a UIButton, and the given handler.</summary>
+	protected static T Button<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = Scenes.Child(parent, name);
+		go.AddComponent<BoxCollider>();
+		UIButton button = go.AddComponent<UIButton>();
+		return button as T ?? go.AddComponent<T>();
+	}
+
 	protected static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();
