@@ -45,11 +45,10 @@ public class UIDrawCall
 public class UIPanel : MonoBehaviour
 {
 	[SerializeField] private UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
+	/// <summary>Center (x, y) and size (z, w) of the clipped area.</summary>
 	[SerializeField] private Vector4 mClipRegion = new Vector4(0f, 0f, 300f, 200f);
 
 	public UIDrawCall.Clipping clipping { get { return mClipping; } set { mClipping = value; } }
-	/// <summary>Center (x, y) and size (z, w) of the clipped area.</summary>
-	public Vector4 baseClipRegion { get { return mClipRegion; } set { mClipRegion = value; } }
 
 	/// <summary>The clipped area's size, or the screen's where the panel does not clip.</summary>
 	public Vector2 GetViewSize()
