@@ -18,7 +18,7 @@ public class BuyDiamondButton : MonoBehaviour {
         buyCountLabel.text = "x" + (payCost.value * CostInfo.YuanToDiamond + handselCost.value);
         if (handselCost.type !=  CostType.None)
         {
-            handselCountLabel.text = "已送[FFF000]" + Mathf.CeilToInt((100 * handselCost.value) / (payCost.value * CostInfo.YuanToDiamond)) + "%[-]"; 
+            handselCountLabel.text = "已送[FFF000]" + Mathf.CeilToInt((100f * handselCost.value) / (payCost.value * CostInfo.YuanToDiamond)) + "%[-]"; 
         }
         else
         {

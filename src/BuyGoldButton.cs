@@ -15,7 +15,7 @@ public class BuyGoldButton : MonoBehaviour {
         buyCountLabel.text = "x" + (payCost.value * CostInfo.DiamondToGold + handselCost.value);
         if (handselCost.type != CostType.None)
         {
-            handselCountLabel.text = "已送[FFF000]" + Mathf.CeilToInt((100 * handselCost.value) / (payCost.value * CostInfo.DiamondToGold)) + "%[-]";
+            handselCountLabel.text = "已送[FFF000]" + Mathf.CeilToInt((100f * handselCost.value) / (payCost.value * CostInfo.DiamondToGold)) + "%[-]";
         }
         else
         {

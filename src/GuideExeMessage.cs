@@ -71,10 +71,11 @@ public class GuideExeMessage : MonoBehaviour {
 	
 	/// <summary>
 	/// The current type is read before the guide is popped, because CurrentType returns NONE once
-	/// the stack is empty.
+	/// the stack is empty; with no guide showing there is nothing to close.
 	/// </summary>
 	public void CloseGuide() {
 		GuideType tempType = guideController.CurrentType();
+		if(tempType == GuideType.NONE) return;
 		GameAnalytics.GuideLevelAnalytics(tempType, true);
 		if(tempType == GuideType.FINISH) {
 			PlayExeMessage.instance.BackMain();

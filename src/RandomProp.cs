@@ -56,7 +56,10 @@ public class RandomProp : MonoBehaviour
 		// -1 means no roll is pending; any other value must be a valid index into randomPropInfos.
 		GameData.randomPropIndex = CommonUtil.GetDataInt("RandomPropIndex", -1);
 		if(GameData.randomPropIndex != -1)
+		{
 			GameData.randomProp = randomPropInfos[GameData.randomPropIndex];
+			UpdateLabel();
+		}
 		else
 			GameData.randomProp = null;
 	}

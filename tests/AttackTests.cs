@@ -23,15 +23,19 @@ public class AttackTests : RaceTest
 		Tap(use);
 		Assert.Equal(MotorFSM.State.Stand, Player.fsm.currentState());
 		Drive(Bike, 50f, 3);
+		// The swing goes to the side of the nearest rider within reach: here the left.
+		Player.attackSetting.attackLayer = 1;
+		MotorInputAi ai = RaceScene.Ais()[0];
+		ai.transform.position = Bike.transform.position - Bike.transform.right * 5f;
 		Tap(use);
 		Assert.Equal(MotorFSM.State.Attack, Player.fsm.currentState());
 		WeaponObjects weapons = Player.playerSkin.player.weaponObjects;
-		Collider weapon = (weapons.leftFoot.activeSelf ? weapons.leftFoot : weapons.rightFoot).GetComponent<Collider>();
+		Assert.True(weapons.leftFoot.activeSelf);
+		Collider weapon = weapons.leftFoot.GetComponent<Collider>();
 		Assert.False(weapon.enabled);
 		EngineHost.Frames(11);
 		Assert.True(weapon.enabled);
 
-		MotorInputAi ai = RaceScene.Ais()[0];
 		Drive(ai.gameObject, 50f, 1);
 		Control.NitroPower = 10f;
 		GameData.selectedMotor.CurrentMissRate = 0f;
@@ -167,6 +171,18 @@ public class AttackTests : RaceTest
 		ai.transform.position = Bike.transform.position + new Vector3(2f, 0f, 0f);
 		Assert.True(EngineHost.RunUntil(() => ai.fsm.currentState() == MotorFSM.State.Attack, 120));
 		Assert.Equal(3f, ai.control.torque);
+
+		// A blocker ahead on the obstacle layer: it steers to the freer side, away from a wall on its right.
+		ai.obstacleLayer = 1 << 8;
+		foreach (float angle in new[] { 0f, 40f })
+		{
+			GameObject wall = new GameObject("Wall") { layer = 8 };
+			wall.AddComponent<BoxCollider>().size = Vector3.one * 4f;
+			wall.transform.position = ai.transform.position + Quaternion.Euler(0f, angle, 0f) * ai.transform.forward * 10f;
+		}
+		EngineHost.Frame();
+		EngineHost.RunUntil(() => Time.frameCount % 3 == 0);
+		Assert.Equal(-1f, ai.Horizontal);
 	}
 
 	[Fact]

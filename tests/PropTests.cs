@@ -113,10 +113,12 @@ public class PropTests : GameTest
 		Assert.True(roll.infoLabel.gameObject.activeSelf);
 		Assert.Contains("50", roll.infoLabel.text);
 
-		// The roll outlasts a restart, and the race start (LevelLoad) applies it once.
+		// The roll and its text outlast a restart, and the race start (LevelLoad) applies it once.
+		string shown = roll.infoLabel.text;
 		Restart();
 		StartAtProps(0, PropType.Roll, CostType.Gold, 350);
 		Assert.Same(roll.randomPropInfos[0], GameData.randomProp);
+		Assert.Equal(shown, roll.infoLabel.text);
 		PropSelectedInfo selected = RaceStartProps();
 		selected.InitSeletedProps();
 		Assert.True(selected.isCoin);

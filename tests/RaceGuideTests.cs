@@ -76,6 +76,13 @@ public class RaceGuideTests : RaceTest
 		// The missile is off until its step.
 		Tap(missile.gameObject);
 		Assert.True(missile.uiButton.isEnabled);
+		// With no prompt showing, a control's press leaves the race clock running on.
+		EngineHost.Frames(50);
+		float running = RaceScene.Manager.time;
+		brake.SendMessage("OnPress", true);
+		brake.SendMessage("OnPress", false);
+		EngineHost.Frame();
+		Assert.InRange(RaceScene.Manager.time - running, 0.01f, 0.05f);
 
 		// Each step: the control it asks for (TURN_LEFT goes on by the guide's own tap) and what that control did.
 		Action[] use = {

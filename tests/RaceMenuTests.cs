@@ -13,7 +13,7 @@ public class RaceMenuTests : RaceTest
 	[Fact]
 	public void CameraButtonCyclesThePresetsAndSavesTheChoice()
 	{
-		Race(scene: () => Object.FindObjectOfType<LoadingManager>().plugins[1].GetComponent<MotorCamera>().cameraPos = new[] {
+		Race(menus: () => AddDialog(DialogType.Exit), scene: () => Object.FindObjectOfType<LoadingManager>().plugins[1].GetComponent<MotorCamera>().cameraPos = new[] {
 			new CameraPos { height = 2f, distance = 5f }, new CameraPos { height = 4f, distance = 8f }, new CameraPos { height = 6f, distance = 9f } });
 		GameObject button = Button<CameraButton>(RaceScene.Info.gameObject);
 		int[] presets = { 1, 2, 0 };
@@ -25,6 +25,16 @@ public class RaceMenuTests : RaceTest
 			Drive(Bike, 0f, 100);
 			Assert.Equal(heights[i], GameStaticData.motorCamera.transform.position.y - Bike.transform.position.y, 1);
 		}
+
+		// The choice outlasts quitting from the Exit dialog, after which no frame runs.
+		Tap(button);
+		DialogRootController.instance.ShowDialog(DialogType.Exit);
+		DialogRootController.instance.ExitGame();
+		int frame = Time.frameCount;
+		EngineHost.Frame();
+		Assert.Equal(frame, Time.frameCount);
+		Restart();
+		Assert.Equal(1, PlayerPrefs.GetInt("cameraPos", -1));
 	}
 
 	[Fact]

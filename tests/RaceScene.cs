@@ -59,6 +59,8 @@ public static class RaceScene
 		sound.audioListner = managers.AddComponent<AudioListener>();
 		sound.GameWinVoices = sound.GameFailVoices = sound.KnockedVoices = sound.DamageVoices = sound.StuntVoices = sound.StartSprintVoices = sound.UseMissileVoices = new[] { new AudioClip() };
 		MenuMotorCamera = Child(ui, "MenuMotorCamera");
+		MenuMotorCamera.tag = "MainCamera";
+		MenuMotorCamera.AddComponent<Camera>();
 
 		// Data the menus hold: the level, the props and the weapons (panels under the menu root,
 		// which MenuUIManager shows once while the menu loads, so they read the saved data).

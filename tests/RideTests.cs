@@ -15,11 +15,12 @@ public class RideTests : RaceTest
 		GameData.isButtonMode = false;
 		Input.acceleration = new Vector3(0.1f, 0f, 0f);
 		Drive(Bike, 0f, 3);
-		// 0.1 x (3 + sensitivity 0.5) of the full lock standing, a third of it at 3 x max speed.
-		Assert.Equal(0.35f, Player.Horizontal, 3);
-		Assert.Equal(0.35f * max, front.steerAngle, 2);
+		// The curve at 0.1 (0.1495: flat tangents ease it) x (3 + sensitivity 0.5) of the full lock
+		// standing, a third of it at 3 x max speed.
+		Assert.Equal(0.52325f, Player.Horizontal, 3);
+		Assert.Equal(0.52325f * max, front.steerAngle, 1);
 		Drive(Bike, 3f * max, 3);
-		Assert.Equal(0.35f * max / 3f, front.steerAngle, 2);
+		Assert.Equal(0.52325f * max / 3f, front.steerAngle, 1);
 
 		GameData.isButtonMode = true;
 		GameObject left = Button<TurnLeftButton>(), right = Button<TurnRightButton>();
@@ -143,6 +144,17 @@ public class RideTests : RaceTest
 		Assert.Equal(Control.nitroTorque, Control.curTorque);
 		Drive(Bike, 5f, 10);
 		Assert.Equal(Control.torque, Control.curTorque);
+
+		// A moving obstacle creeps ahead until something stands within 1; with nothing ahead it stays.
+		MoveObstacle mover = new GameObject("Mover").AddComponent<MoveObstacle>();
+		mover.speed = 0.4f;
+		mover.transform.position = new Vector3(500f, 0f, 0f);
+		new GameObject("Wall").AddComponent<BoxCollider>().transform.position = new Vector3(500f, 0f, 10f);
+		MoveObstacle idle = new GameObject("Idle").AddComponent<MoveObstacle>();
+		idle.transform.position = new Vector3(600f, 0f, 0f);
+		EngineHost.Frames(50);
+		Assert.Equal(8.8f, mover.transform.position.z, 2);
+		Assert.Equal(0f, idle.transform.position.z);
 	}
 
 	[Fact]
@@ -169,6 +181,14 @@ public class RideTests : RaceTest
 		Assert.Equal(1, GameData.selectedLevel.RollerCount);
 		Assert.Equal(60f, Control.NitroPower);
 		Assert.False(Control.roll);
+		// Ground within 2 below: not airborne, no roll.
+		GameObject ground = new GameObject("Ground");
+		ground.AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
+		ground.transform.position = Bike.transform.position + Vector3.down * 1.5f;
+		Air(Bike, 100f);
+		spiral.SendMessage("OnTriggerEnter", body);
+		Assert.False(Control.roll);
+		UnityEngine.Object.Destroy(ground);
 
 		// Off the track: reset to the closest point with the wrong-way tip.
 		Drive(Bike, 50f, 5);

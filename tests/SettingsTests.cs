@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -105,35 +104,46 @@ public class SettingsTests : GameTest
 		Assert.False(engine.mute);
 	}
 
+	/// <summary>The pointer at pixels from the screen's centre, the left button held (down) or let go, for one frame.</summary>
+	static void Pointer(float x, float y, bool down = true)
+	{
+		Input.mousePosition = new Vector3(Screen.width / 2f + x, Screen.height / 2f + y, 0f);
+		Input.mouseButtonsDown[0] = down && !Input.mouseButtons[0];
+		Input.mouseButtonsUp[0] = !down && Input.mouseButtons[0];
+		Input.mouseButtons[0] = down;
+		EngineHost.Frame();
+	}
+
 	[Fact]
-	public void DialAngleBecomesTheSensitivitySavedOnRelease()
+	public void DialPressedAndDraggedSetsTheSensitivitySavedOnRelease()
 	{
 		OpenOptions();
 		Assert.Equal("50%", dial.label.text);
+		// The dial, flat as NGUI's colliders, 10 ahead of the UI camera that looks at it.
+		dial.transform.position = new Vector3(10f, 0f, 0f);
+		dial.GetComponent<BoxCollider>().size = new Vector3(1f, 1f, 0f);
+		dial.uiCamera.transform.position = new Vector3(10f, 0f, -10f);
 
-		// The stand-in's physics finds no collider under the pointer, so the press that hits the
-		// dial is given as the hit would leave it: dragging on, 10 units from the camera.
-		typeof(SensitivityTurnButton).GetField("moveWhatever", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dial, true);
-		typeof(SensitivityTurnButton).GetField("distance", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dial, 10f);
-		typeof(SensitivityTurnButton).GetField("recordValue", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dial, 80f);
-		dial.uiCamera.transform.position = new Vector3(1, 0, -10);
-		Input.mouseButtons[0] = true;
-		EngineHost.Frames(2);
+		// A press beside the dial starts no drag.
+		Pointer(0f, 300f);
+		Pointer(20f, 0f);
+		Pointer(20f, 0f, false);
+		Assert.Equal(0.5f, GameData.sensitivityValue);
+
+		// Pressed on its lower left (225 degrees), dragged to its right (90), saved on release.
+		Pointer(-20f, -20f);
+		Assert.Equal(0.625f, GameData.sensitivityValue, 3);
+		Pointer(20f, 0f);
 		Assert.Equal(0.25f, GameData.sensitivityValue, 3);
+		Assert.Equal(0.5f, CommonUtil.GetDataFloat(GameData.SENSITIVITY_VALUE, 0f));
+		Pointer(20f, 0f, false);
+		Assert.Equal(0.25f, CommonUtil.GetDataFloat(GameData.SENSITIVITY_VALUE, 0f), 3);
 		Assert.Equal("25%", dial.label.text);
 		Assert.Equal(0.25f, dial.spt.fillAmount, 3);
-		Assert.Equal(0.5f, CommonUtil.GetDataFloat(GameData.SENSITIVITY_VALUE, 0.5f));
-
-		Input.mouseButtons[0] = false;
-		Input.mouseButtonsUp[0] = true;
-		EngineHost.Frame();
-		Assert.Equal(0.25f, CommonUtil.GetDataFloat(GameData.SENSITIVITY_VALUE, 0f), 3);
 
 		// A jump of half a turn counts as crossing the top: coming from the right it holds at the low end.
-		typeof(SensitivityTurnButton).GetField("moveWhatever", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dial, true);
-		Input.mouseButtons[0] = true;
-		dial.uiCamera.transform.position = new Vector3(-1, 0, -10);
-		EngineHost.Frame();
+		Pointer(5f, 20f);
+		Pointer(-5f, 20f);
 		Assert.Equal(0.01f, GameData.sensitivityValue, 3);
 	}
 }

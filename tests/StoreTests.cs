@@ -101,7 +101,7 @@ public class StoreTests : GameTest
 		buyGold.handselCountLabel = Label(buyGold.gameObject);
 		buyGold.payCountLabel = Label(buyGold.gameObject);
 		buyGold.payCost = new CostInfo { type = CostType.Diamond, value = 5 };
-		buyGold.handselCost = new CostInfo { type = CostType.Gold, value = 100 };
+		buyGold.handselCost = new CostInfo { type = CostType.Gold, value = 90 };
 
 		buyDiamond = Scenes.Child<BuyDiamondButton>(storeMenu, "BuyDiamond");
 		buyDiamond.buyCountLabel = Label(buyDiamond.gameObject);
@@ -109,7 +109,7 @@ public class StoreTests : GameTest
 		buyDiamond.payCountLabel = Label(buyDiamond.gameObject);
 		buyDiamond.hotTag = Scenes.Child(buyDiamond.gameObject, "Hot");
 		buyDiamond.payCost = new CostInfo { type = CostType.Yuan, value = 6, payCode = "diamond6" };
-		buyDiamond.handselCost = new CostInfo { type = CostType.Diamond, value = 12 };
+		buyDiamond.handselCost = new CostInfo { type = CostType.Diamond, value = 13 };
 
 		// What a bundle grants: props through PropSelectedInfo, weapon charges through WeaponSelectController.
 		PropSelectedInfo props = new GameObject("Props").AddComponent<PropSelectedInfo>();
@@ -334,23 +334,25 @@ public class StoreTests : GameTest
 		StartGame(Store);
 		Save(0, 7);
 		Tap(openGold.gameObject);
+		// The bonus share is rounded up: 90 on 400 is 22.5%.
+		Assert.Equal("已送[FFF000]23%[-]", buyGold.handselCountLabel.text);
 		buyGold.BuyGold();
 		Assert.Equal(2, CommonUtil.GetDataInt(GameData.DIAMOND_COUNT, 0));
-		Assert.Equal(500, CommonUtil.GetDataInt(GameData.GOLD_COUNT, 0));
+		Assert.Equal(490, CommonUtil.GetDataInt(GameData.GOLD_COUNT, 0));
 
 		buyGold.BuyGold();
 		Assert.Equal(DialogType.DiamondDeficiency, Top);
-		Assert.Equal(500, GameData.goldCount);
+		Assert.Equal(490, GameData.goldCount);
 		queue.ExecuteNext();
 		Assert.Equal(DialogType.DiamondDeficiency, Top);
 
 		Save(500, 5);
 		queue.ExecuteNext();
 		Assert.Equal(DialogType.Confirm, Top);
-		Assert.Equal("兑换500金币？", queue.infoLabel.text);
+		Assert.Equal("兑换490金币？", queue.infoLabel.text);
 		queue.DoDiamondBuy();
 		Assert.Equal(0, CommonUtil.GetDataInt(GameData.DIAMOND_COUNT, 0));
-		Assert.Equal(1000, CommonUtil.GetDataInt(GameData.GOLD_COUNT, 0));
+		Assert.Equal(990, CommonUtil.GetDataInt(GameData.GOLD_COUNT, 0));
 	}
 
 	[Fact]
@@ -358,6 +360,8 @@ public class StoreTests : GameTest
 	{
 		StartGame(Store);
 		Tap(openDiamond.gameObject);
+		// 13 on 60 is 21.7%, shown rounded up.
+		Assert.Equal("已送[FFF000]22%[-]", buyDiamond.handselCountLabel.text);
 		Assert.Contains("doBilling(diamond6)", Logged(() => buyDiamond.BuyDiamond()));
 		Assert.Equal(DialogType.BuyFail, Top);
 		Assert.Equal(0, CommonUtil.GetDataInt(GameData.DIAMOND_COUNT, 0));
@@ -420,7 +424,7 @@ public class StoreTests : GameTest
 		Tap(openDiamond.gameObject);
 		string log = Logged(() => buyDiamond.BuyDiamond());
 		Assert.Contains("Umeng.GA.Pay(6, 移动, Buy_Diamond, 1, 4800)", log);
-		Assert.Equal(72, CommonUtil.GetDataInt(GameData.DIAMOND_COUNT, 0));
+		Assert.Equal(73, CommonUtil.GetDataInt(GameData.DIAMOND_COUNT, 0));
 		Assert.Equal(DialogType.BuySuccess, Top);
 	}
 

@@ -101,7 +101,7 @@ namespace UnityEngine
 		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0f; }
 	}
 
-	/// <summary>A curve of keys, evaluated linearly between them and clamped outside.</summary>
+	/// <summary>A curve of keys, a cubic Hermite between two keys (the left key's outTangent, the right key's inTangent) and clamped outside.</summary>
 	public class AnimationCurve
 	{
 		public Keyframe[] keys;
@@ -113,7 +113,11 @@ namespace UnityEngine
 			if (t <= keys[0].time) return keys[0].value;
 			for (int i = 1; i < keys.Length; i++)
 				if (t <= keys[i].time)
-					return Mathf.Lerp(keys[i - 1].value, keys[i].value, (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+				{
+					float dt = keys[i].time - keys[i - 1].time, s = (t - keys[i - 1].time) / dt, s2 = s * s, s3 = s2 * s;
+					return (2f * s3 - 3f * s2 + 1f) * keys[i - 1].value + (s3 - 2f * s2 + s) * dt * keys[i - 1].outTangent
+						+ (3f * s2 - 2f * s3) * keys[i].value + (s3 - s2) * dt * keys[i].inTangent;
+				}
 			return keys[keys.Length - 1].value;
 		}
 	}

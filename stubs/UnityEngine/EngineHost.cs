@@ -23,6 +23,7 @@ namespace UnityEngine
 		private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		private static List<MonoBehaviour> deferred;
 		private static AsyncOperation pendingLoad;
+		private static bool quit;
 
 		private sealed class Due { public float time; }
 
@@ -63,6 +64,7 @@ namespace UnityEngine
 			scenes.Clear();
 			pendingLoad = null;
 			deferred = null;
+			quit = false;
 			Time.Reset();
 			Application.loadedLevelName = string.Empty;
 			Input.Reset();
@@ -86,6 +88,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			if (quit) return;
 			Time.Advance();
 			MonoBehaviour[] live = behaviours.ToArray();
 			foreach (MonoBehaviour mb in live)
@@ -109,6 +112,13 @@ namespace UnityEngine
 			RunDestroys();
 			RunSceneLoad();
 			Input.EndFrame();
+		}
+
+		internal static void Quit()
+		{
+			Each(behaviours.ToArray(), "OnApplicationQuit");
+			PlayerPrefs.Save();
+			quit = true;
 		}
 
 		private static void Each(MonoBehaviour[] live, string message)

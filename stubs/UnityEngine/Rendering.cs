@@ -71,7 +71,13 @@ namespace UnityEngine
 		public float depth;
 		public float[] layerCullDistances = new float[32];
 		public static Camera main { get { GameObject g = GameObject.FindGameObjectWithTag("MainCamera"); return g == null ? null : g.GetComponent<Camera>(); } }
-		public Ray ScreenPointToRay(Vector3 p) { return new Ray(transform.position, transform.forward); }
+		/// <summary>The ray from the camera through the screen point (pixels from the lower left), by the vertical field of view and the screen's aspect.</summary>
+		public Ray ScreenPointToRay(Vector3 p)
+		{
+			float tan = (float)System.Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+			Vector3 local = new Vector3((2f * p.x / Screen.width - 1f) * tan * Screen.width / Screen.height, (2f * p.y / Screen.height - 1f) * tan, 1f);
+			return new Ray(transform.position, transform.rotation * local);
+		}
 	}
 
 	public enum LightType { Spot, Directional, Point }

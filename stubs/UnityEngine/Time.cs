@@ -44,7 +44,8 @@ namespace UnityEngine
 		public static int targetFrameRate = -1;
 
 		public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.RequestLoad(name); }
-		public static void Quit() { Debug.Log("Application.Quit"); }
+		/// <summary>Sends OnApplicationQuit, writes PlayerPrefs to storage and runs no more frames.</summary>
+		public static void Quit() { Debug.Log("Application.Quit"); EngineHost.Quit(); }
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 	}
 
