@@ -235,10 +235,10 @@ namespace UnityEngine
 				float t = 0f;
 				for (int i = 0; i < 1000 && t <= hit.distance; i++)
 				{
-					float d = shape.Value(origin + direction * t) - radius;
+					Vector3 p = origin + direction * t;
+					float d = shape.Value(p) - radius;
 					if (d < 0.0001f)
 					{
-						Vector3 p = origin + direction * t;
 						const float e = 0.001f;
 						Vector3 normal = new Vector3(shape.Value(p + Vector3.right * e) - shape.Value(p - Vector3.right * e),
 							shape.Value(p + Vector3.up * e) - shape.Value(p - Vector3.up * e),
