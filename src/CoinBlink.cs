@@ -19,7 +19,7 @@ public class CoinBlink : MonoBehaviour
     void Update()
     {
         Debug.Log(a);
-        a = 0.1f + Mathf.PingPong(a, 0.9f);
+        a = 0.1f + Mathf.PingPong(Time.time, 0.9f);
         c.a = a;
         mat.SetColor("_TintColor", c);
     }

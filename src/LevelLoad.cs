@@ -26,6 +26,10 @@ public class LevelLoad : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        // OnEnable runs first; when it has already started the load, resetting here would start it
+        // a second time.
+        if (isStartLoading)
+            return;
         isStartLoading = false;
         isPlaySound = false;
         asyncOP = null;

@@ -109,6 +109,9 @@ public class MenuRootController : MonoBehaviour
                 return;
             SetMenuActive(MenuStack.Peek(), false);
             MenuStack.Pop();
+            // The menu beneath is already on the stack but hidden, so it is shown again.
+            if (currentType() == type)
+                SetMenuActive(MenuStack.Peek(), true);
             ShowMenu(type);
         }
     }

@@ -330,21 +330,24 @@ public class MissionShowController : MonoBehaviour {
 	/// </summary>
 	private void EndAnimation()
 	{
-		GameData.missionDatas[missionData.missionIndex].missionLevel ++;
-		missionData.missionLevel = GameData.missionDatas[missionData.missionIndex].missionLevel;
-		CommonUtil.SetDataInt("Mission" + missionData.missionIndex + "Level", 
-			GameData.missionDatas[missionData.missionIndex].missionLevel);
+		// Daily missions are saved by this row's slot, as in ReceiveReward.
+		MissionSaveData saveData = missionData.type == MissionType.Add_Up ? GameData.missionDatas[missionData.missionIndex] : GameData.dailyMissionDatas[missionIndex].missionData;
+		string key = missionData.type == MissionType.Add_Up ? "Mission" + missionData.missionIndex : "DailyMission" + missionIndex;
+		saveData.missionLevel ++;
+		missionData.missionLevel = saveData.missionLevel;
+		CommonUtil.SetDataInt(key + "Level", 
+			saveData.missionLevel);
 		
 		if(missionData.exeCount < missionData.missinInfo[missionData.missionLevel].totalCount)
 		{
-			GameData.missionDatas[missionData.missionIndex].state = MissionState.Undone;
+			saveData.state = MissionState.Undone;
 		}
 		else
 		{
-			GameData.missionDatas[missionData.missionIndex].state = MissionState.Done;
+			saveData.state = MissionState.Done;
 		}
 		
-		CommonUtil.SetDataInt("Mission" + missionData.missionIndex + "State", (int)GameData.missionDatas[missionData.missionIndex].state);
+		CommonUtil.SetDataInt(key + "State", (int)saveData.state);
 		
 		// Jumps the row above its place and slides it back to 0, mirroring the exit to -500.
 		gameObject.transform.localPosition = new Vector3(0,500,0);

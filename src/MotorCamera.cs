@@ -148,7 +148,7 @@ public class MotorCamera : MonoBehaviour {
 	
 	void ApplyEffect()
 	{
-		if(carScript.input.isCrash)
+		if(carScript.input.isCrash && luminance)
 		{
 			luminance.enabled = true;
 			luminance.saturation = Mathf.Lerp(luminance.saturation,0.25f,0.1f);

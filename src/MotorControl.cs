@@ -389,9 +389,9 @@ public class MotorControl : MonoBehaviour {
 				}
 				curRotation = wheels [i].rotation;
 			}
-			// Advances by rpm * deltaTime degrees, so 60 rpm turns the model 60 degrees per
+			// Advances by rpm * 6 * deltaTime degrees, so 60 rpm turns the model 360 degrees per
 			// second.
-			wheels [i].rotation = Mathf.Repeat (wheels [i].rotation + Time.deltaTime * col.rpm * 360.0f / 360f, 360f);
+			wheels [i].rotation = Mathf.Repeat (wheels [i].rotation + Time.deltaTime * col.rpm * 360.0f / 60f, 360f);
 			wheels [i].transform.localRotation = Quaternion.Euler (wheels [i].rotation, 0, 0);
 		}
 		

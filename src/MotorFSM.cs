@@ -346,11 +346,9 @@ public class MotorFSM {
 				}
 				break;
 			case State.Hurt:
-				// Leaving Hurt raises OnAttackLeave, not OnHurtLeave. As a result, attack-leave
-				// listeners also run after a hit ends.
 				if (events == Event.END_HURT) {
-					if (OnAttackLeave != null) {
-						OnAttackLeave(obj);
+					if (OnHurtLeave != null) {
+						OnHurtLeave(obj);
 					}
 					_lastState = _currentState;
 					_currentState = State.Drive;
@@ -358,8 +356,8 @@ public class MotorFSM {
 						OnDriveEnter(obj);
 					}
 				} else if (events == Event.CRASH) {
-					if (OnAttackLeave != null) {
-						OnAttackLeave(obj);
+					if (OnHurtLeave != null) {
+						OnHurtLeave(obj);
 					}
 					_lastState = _currentState;
 					_currentState = State.Crash;
@@ -367,8 +365,8 @@ public class MotorFSM {
 						OnCrashEnter(obj);
 					}
 				} else if (events == Event.MANUAL_RESET) {
-					if (OnAttackLeave != null) {
-						OnAttackLeave(obj);
+					if (OnHurtLeave != null) {
+						OnHurtLeave(obj);
 					}
 					_lastState = _currentState;
 					_currentState = State.Stand;

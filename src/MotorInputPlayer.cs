@@ -121,6 +121,7 @@ public class MotorInputPlayer : MotorInput
             {
                 Reset(false);
                 forceResetTimer = 0;
+                resetTimer = 0;
             }
         }
         else

@@ -153,13 +153,14 @@ public class OverResultInfo : MonoBehaviour
 		}
 		GameData.selectedLevel.playerRank = CommonUtil.GetDataInt ("Season" + GameData.selectedLevel.seasonIndex + "Level" + GameData.selectedLevel.levelIndex + "Rank", 0);
 		// A stored rank of 0 means never placed. Only a better placing is saved and pays star
-		// value per rank gained. Example: startValue 10, first pass in 2nd gives 10 * (4 - 2) =
-		// 20; later going from 3rd to 1st gives 10 * (3 - 1) = 20.
+		// value per rank gained, a stored rank below 3rd counting as none. Example: startValue 10,
+		// first pass in 2nd gives 10 * (4 - 2) = 20; later going from 3rd to 1st gives
+		// 10 * (3 - 1) = 20.
 		if (GameData.selectedLevel.playerRank == 0 || GameData.selectedLevel.playerRank > GameData.selectedLevel.OverRank)
 		{
 			if (GameData.selectedLevel.OverRank <= 3 && GameData.selectedLevel.OverRank > 0)
 			{
-				if (GameData.selectedLevel.playerRank == 0)
+				if (GameData.selectedLevel.playerRank == 0 || GameData.selectedLevel.playerRank > 3)
 				{
 					GetCoinCount += GameData.selectedLevel.startValue * (4 - GameData.selectedLevel.OverRank);
 				}

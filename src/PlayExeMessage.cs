@@ -284,9 +284,9 @@ public class PlayExeMessage : MonoBehaviour
         if (MenuRootController.instance.currentType() == MenuType.PLAY || MenuRootController.instance.currentType() == MenuType.BUTTON_PLAY)
         {
             MenuRootController.instance.ShowMenu(MenuType.KNOCKED);
-
-            knockedLabel.text = "x" + GameData.selectedLevel.KnockedCount;
         }
+
+        knockedLabel.text = "x" + GameData.selectedLevel.KnockedCount;
 
         SoundManager.instance.PlayStuntVoices();
 
@@ -616,7 +616,7 @@ public class PlayExeMessage : MonoBehaviour
 
     public void ErrorWay()
     {
-        if (GameData.isButtonMode)
+        if (GameData.isButtonMode && !GameData.isInGuideScene)
         {
             buttonRaceInfoShow.ShowErrorWayTip();
         }

@@ -217,6 +217,7 @@ public class RaceInfoShow : MonoBehaviour
         {
             case LevelType.Classic:
             case LevelType.Fence:
+            case LevelType.Guide:
                 timeWithLapLabel.text = CommonUtil.GetFormatTime(GameData.selectedLevel.CurrentTime);
                 break;
             case LevelType.Knockout:
@@ -344,6 +345,7 @@ public class RaceInfoShow : MonoBehaviour
         {
             case LevelType.Classic:
             case LevelType.Fence:
+            case LevelType.Guide:
                 if (currentLap != GameData.selectedLevel.CurrentLap)
                 {
                     currentLap = GameData.selectedLevel.CurrentLap;

@@ -29,6 +29,7 @@ public class WeaponTrigger : MonoBehaviour
 
     void OnDisable()
     {
+        CancelInvoke("EnableCollider");
         collider.enabled = false;
     }
 }

@@ -33,7 +33,13 @@ public class AttackTests : RaceTest
 		Assert.True(weapons.leftFoot.activeSelf);
 		Collider weapon = weapons.leftFoot.GetComponent<Collider>();
 		Assert.False(weapon.enabled);
-		EngineHost.Frames(11);
+		// Put away and shown again within 0.2 s: the collider waits 0.2 s from the new showing.
+		EngineHost.Frames(5);
+		weapons.leftFoot.SetActive(false);
+		weapons.leftFoot.SetActive(true);
+		EngineHost.Frames(6);
+		Assert.False(weapon.enabled);
+		EngineHost.Frames(5);
 		Assert.True(weapon.enabled);
 
 		Drive(ai.gameObject, 50f, 1);
@@ -126,6 +132,7 @@ public class AttackTests : RaceTest
 		MotorFSM fsm = new MotorFSM();
 		string log = "";
 		fsm.OnAttackLeave += o => log += "attack-leave ";
+		fsm.OnHurtLeave += o => log += "hurt-leave ";
 		fsm.OnCrashEnter += o => log += "crash ";
 		MotorFSM.Event[] events = {
 			MotorFSM.Event.CRASH, MotorFSM.Event.ATTACK, MotorFSM.Event.START_DRIVE, MotorFSM.Event.ATTACK, MotorFSM.Event.HURT,
@@ -142,7 +149,7 @@ public class AttackTests : RaceTest
 			fsm.processEvent(events[i]);
 			Assert.Equal(states[i], fsm.currentState());
 		}
-		Assert.Equal("attack-leave attack-leave crash ", log);
+		Assert.Equal("attack-leave hurt-leave crash ", log);
 		Assert.Equal(MotorFSM.State.Crash, fsm.lastState());
 		fsm.SetCurrentState(MotorFSM.State.Crash);
 		fsm.processEvent(MotorFSM.Event.WEEDOUT);
@@ -200,7 +207,14 @@ public class AttackTests : RaceTest
 		Assert.Equal(1, Handheld.vibrations);
 		Tap(RaceScene.Info.resetButton);
 		PlayExeMessage.instance.ResetGame();
-		EngineHost.Frames(95);
+		// A camera with no luminance effect follows the crash without an error.
+		GameStaticData.motorCamera.luminance = null;
+		System.IO.TextWriter errors = System.Console.Error;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetError(log);
+		try { EngineHost.Frames(95); }
+		finally { System.Console.SetError(errors); }
+		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.True(Player.isCrash);
 		Assert.Equal(at.x, Bike.transform.position.x, 2);
 		EngineHost.Frames(8);

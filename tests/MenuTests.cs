@@ -130,6 +130,16 @@ public class MenuTests : GameTest
 		show.ShowByIndex(0);
 		EngineHost.Frame();
 		Assert.True(start.uiButton.isEnabled);
+
+		// Back onto props with a locked bike goes on to the levels, shown also when they lie just beneath.
+		show.ShowByIndex(1);
+		root.ClearMenu();
+		root.ShowMenu(MenuType.LEVEL);
+		root.ShowMenu(MenuType.PROP);
+		root.ShowMenu(MenuType.OPTION);
+		Tap(back.gameObject);
+		Assert.Equal(MenuType.LEVEL, root.currentType());
+		Assert.True(System.Array.Find(root.Menus, m => m.type == MenuType.LEVEL).menuItems[0].activeSelf);
 	}
 
 	private void Build()

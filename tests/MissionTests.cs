@@ -70,7 +70,7 @@ public class MissionTests : GameTest
 		MissionInfoType[] dailyTypes = { MissionInfoType.GetCoin, MissionInfoType.Roller, MissionInfoType.Spiral, MissionInfoType.Knocked, MissionInfoType.BuyProp, MissionInfoType.GetCoin };
 		missions.dailyMissions.dailyMissionDatas = new MissionData[6];
 		for (int i = 0; i < 6; i++)
-			missions.dailyMissions.dailyMissionDatas[i] = Mission(missions.dailyMissions.gameObject, i, MissionType.Daily, Tier(dailyTypes[i], 3, MissionRewardType.Diamond, 5));
+			missions.dailyMissions.dailyMissionDatas[i] = Mission(missions.dailyMissions.gameObject, i, MissionType.Daily, Tier(dailyTypes[i], 3, MissionRewardType.Diamond, 5), Tier(dailyTypes[i], 6, MissionRewardType.Coin, 50));
 
 		row = Row(menu, "Row", props);
 		row.missionData = buyProps;
@@ -153,7 +153,16 @@ public class MissionTests : GameTest
 		OpenMissions();
 		Assert.True(dailyRow.receivedButton.isEnabled);
 		dailyRow.ReceiveReward();
+		EngineHost.Frames(60);
 		Assert.Equal(5, CommonUtil.GetDataInt(GameData.DIAMOND_COUNT, 0));
+		// The next tier is saved in the row's own slot.
+		Assert.Equal(1, CommonUtil.GetDataInt("DailyMission0Level", 0));
+		Assert.Equal(MissionState.Undone, (MissionState)CommonUtil.GetDataInt("DailyMission0State", -1));
+
+		MissionDataCollector.CollectBuyProp(3);
+		OpenMissions();
+		dailyRow.ReceiveReward();
+		Assert.Equal(50, CommonUtil.GetDataInt(GameData.GOLD_COUNT, 0));
 		Assert.Equal(MissionState.Received, (MissionState)CommonUtil.GetDataInt("DailyMission0State", -1));
 		OpenMissions();
 		Assert.False(dailyRow.receivedButton.isEnabled);

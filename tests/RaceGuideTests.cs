@@ -78,6 +78,9 @@ public class RaceGuideTests : RaceTest
 		Assert.True(missile.uiButton.isEnabled);
 		// With no prompt showing, a control's press leaves the race clock running on.
 		EngineHost.Frames(50);
+		string time = CommonUtil.GetFormatTime(GameData.selectedLevel.CurrentTime);
+		EngineHost.Frame();
+		Assert.Equal(time, RaceScene.Info.timeWithLapLabel.text);
 		float running = RaceScene.Manager.time;
 		brake.SendMessage("OnPress", true);
 		brake.SendMessage("OnPress", false);

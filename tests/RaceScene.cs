@@ -132,7 +132,7 @@ public static class RaceScene
 		menus.Add(new MenuContainer { type = MenuType.PROP, menuItems = new[] { prop } });
 
 		// START_LOAD: the load screen.
-		Load = Child<LevelLoad>(menuRoot.gameObject, "LoadMenu");
+		Load = Child<LevelLoad>(ui, "LoadMenu");
 		Load.menuController = menuRoot;
 		Load.selectedProp = Props;
 		Load.motorCamera = MenuMotorCamera;
@@ -144,7 +144,8 @@ public static class RaceScene
 		Load.recordInfo = Child(Load.gameObject, "RecordInfo");
 		Load.guideInfo = Child(Load.gameObject, "GuideInfo");
 		Load.levelInfo = Child(Load.gameObject, "LevelInfo");
-		menus.Add(new MenuContainer { type = MenuType.START_LOAD, menuItems = new[] { Load.gameObject } });
+		// Off in the scene outside the menu root, so it is first enabled at START_LOAD.
+		menus.Add(new MenuContainer { type = MenuType.START_LOAD, menuItems = new[] { Off(Load.gameObject) } });
 
 		// COUNT_DOWN: the 3, 2, 1, GO board.
 		CountDown = Child<CountDownBoard>(menuRoot.gameObject, "CountDownMenu");

@@ -122,6 +122,11 @@ public class RideTests : RaceTest
 		Assert.True(RaceScene.Info.collectInfoLabel.gameObject.activeSelf);
 		RaceScene.Ride(Bike, 5f, 2);
 		Assert.Equal(Bike.transform.position, coin.effect.transform.position);
+		// The coins' glow blinks with the time, between 0.1 and 1.
+		CoinBlink blink = new GameObject("Blink").AddComponent<CoinBlink>();
+		blink.mat = new Material((Shader)null);
+		EngineHost.Frames(20);
+		Assert.Equal(0.1f + Mathf.PingPong(Time.time, 0.9f), blink.mat.GetColor("_TintColor").a, 3);
 
 		NitroCan can = new GameObject("NitroCan").AddComponent<NitroCan>();
 		can.gameObject.AddComponent<SphereCollider>();
