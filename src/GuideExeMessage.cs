@@ -31,14 +31,14 @@ public class GuideExeMessage : MonoBehaviour {
 				if(!Reward.activeInHierarchy) {
 					Reward.SetActive(true);
 				}
-				DiamondLabel.text = 50 + string.Empty;
-				GoldLabel.text = 500 + string.Empty;
+				DiamondLabel.text = GameData.guideDiamondCount + string.Empty;
+				GoldLabel.text = GameData.guideGoldCount + string.Empty;
 				// Reloads the saved counts before adding 500 gold and 50 gems, so the reward adds
 				// to the stored totals.
 				GameData.goldCount = CommonUtil.GetDataInt("GoldCount", 0);
 				GameData.diamondCount = CommonUtil.GetDataInt("DiamondCount", 0);
-				GameData.goldCount += 500;
-				GameData.diamondCount += 50;
+				GameData.goldCount += GameData.guideGoldCount;
+				GameData.diamondCount += GameData.guideDiamondCount;
 				CommonUtil.SetDataInt("GoldCount", GameData.goldCount);
 				CommonUtil.SetDataInt("DiamondCount", GameData.diamondCount);
 			} else {

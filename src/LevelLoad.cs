@@ -221,7 +221,7 @@ public class LevelLoad : MonoBehaviour
 
         GameData.selectedLevel.CurrentTime = 0.0f;
         GameData.selectedLevel.CurrentNitrogenCount = 0.0f;
-        GameData.selectedLevel.CurrentCountDownTime = 30.0f;
+        GameData.selectedLevel.CurrentCountDownTime = GameData.baseKnockoutTime;
 
         GameData.selectedLevel.OverRank = GameData.selectedLevel.GetPlayerCount();
         GameData.selectedLevel.OverTime = 0.0f;
@@ -238,11 +238,11 @@ public class LevelLoad : MonoBehaviour
     {
         // unitValue is in thousandths over a base, e.g. unitValue 200 gives (1 + 0.2) * 90 = 108
         // engine.
-        GameData.selectedMotor.CurrentEngineValue = (1 + GameData.selectedMotor.motorUnits[0].unitGradeInfos[GameData.selectedMotor.motorUnits[0].unitGrade].unitValue / 1000f) * 90f;
-        GameData.selectedMotor.CurrentBrakeValue = (1 + GameData.selectedMotor.motorUnits[1].unitGradeInfos[GameData.selectedMotor.motorUnits[1].unitGrade].unitValue / 1000f) * 500f;
-        GameData.selectedMotor.CurrentNitrogenValue = (1 + GameData.selectedMotor.motorUnits[2].unitGradeInfos[GameData.selectedMotor.motorUnits[2].unitGrade].unitValue / 1000f) * 150f;
+        GameData.selectedMotor.CurrentEngineValue = (1 + GameData.selectedMotor.motorUnits[0].unitGradeInfos[GameData.selectedMotor.motorUnits[0].unitGrade].unitValue / GameData.motorUnitMaxValue) * GameData.motorEngineBaseValue;
+        GameData.selectedMotor.CurrentBrakeValue = (1 + GameData.selectedMotor.motorUnits[1].unitGradeInfos[GameData.selectedMotor.motorUnits[1].unitGrade].unitValue / GameData.motorUnitMaxValue) * GameData.motorBrakeBaseValue;
+        GameData.selectedMotor.CurrentNitrogenValue = (1 + GameData.selectedMotor.motorUnits[2].unitGradeInfos[GameData.selectedMotor.motorUnits[2].unitGrade].unitValue / GameData.motorUnitMaxValue) * GameData.motorNitrogenBaseValue;
         // Each brake grade lowers the miss rate by 0.02, e.g. grade 3 gives 0.94.
-        GameData.selectedMotor.CurrentMissRate = 1f - 0.02f * GameData.selectedMotor.motorUnits[1].unitGrade;
+        GameData.selectedMotor.CurrentMissRate = 1f - GameData.baseMissRate * GameData.selectedMotor.motorUnits[1].unitGrade;
 
         if (GameData.selectedProp.isPerformance)
         {
@@ -301,7 +301,7 @@ public class LevelLoad : MonoBehaviour
                 break;
         }
         // Every weapon adds 20 nitrogen on top of its own bonus, so Bat gives 50 in total.
-        GameData.selectedProp.nitrogenValue = GameData.selectedProp.nitrogenValue + 20;
+        GameData.selectedProp.nitrogenValue = GameData.selectedProp.nitrogenValue + GameData.baseNitrogenValue;
 
         GameAnalytics.UsePropAnaytics("Weapon_" + GameData.selectedWeapon.type, GameData.selectedWeapon.buyCost.type, GameData.selectedWeapon.buyCost.value);
 

@@ -21,7 +21,7 @@ public class MyRaceManager : MonoBehaviour {
     bool isStarted;
 
     int lastCountDown = 4;
-    float eliminateTime = 30;
+    float eliminateTime = GameData.baseKnockoutTime;
     [HideInInspector]
     public bool isPrewarm = true;
     void Start()
@@ -56,7 +56,7 @@ public class MyRaceManager : MonoBehaviour {
         }
 
         lapTotal = GameStaticData.raceManager.RaceLaps;
-        lapNow = (int)GameStaticData.playerDetail.RacerLap;
+        lapNow = GameStaticData.playerDetail.RacerLap;
 
         if (GameData.selectedLevel.levelType == LevelType.Knockout)
         {
@@ -65,7 +65,7 @@ public class MyRaceManager : MonoBehaviour {
         }
         else
         {
-            standing = (int)GameStaticData.playerDetail.RacerStanding;
+            standing = GameStaticData.playerDetail.RacerStanding;
         }
 
         time = GameStaticData.raceManager.TimeTotal - pauseTime;
@@ -135,7 +135,7 @@ public class MyRaceManager : MonoBehaviour {
 
     void DoEliminate()
     {
-        eliminateTime = 30;
+        eliminateTime = GameData.baseKnockoutTime;
         if (isPrewarm)
         {
             isPrewarm = false;

@@ -93,13 +93,13 @@ public class OverResultInfo : MonoBehaviour
 		MissionDataCollector.CollectCoinGet (GameData.selectedLevel.GetCoinCount);
 		// Stunt bonuses: 7 per roller, 8 per spiral, 5 per knock, plus 25 for taking no damage.
 		// Example: 2 rollers and 1 knock give 14 + 5 = 19.
-		GetCoinCount += GameData.selectedLevel.RollerCount * 7;
+		GetCoinCount += GameData.selectedLevel.RollerCount * GameData.levelDefaultCoinRoller;
 		MissionDataCollector.CollectRoller (GameData.selectedLevel.RollerCount);
-		GetCoinCount += GameData.selectedLevel.SpiralCount * 8;
+		GetCoinCount += GameData.selectedLevel.SpiralCount * GameData.levelDefaultCoinSpiral;
 		MissionDataCollector.CollectSpiral (GameData.selectedLevel.SpiralCount);
-		GetCoinCount += GameData.selectedLevel.KnockedCount * 5;
+		GetCoinCount += GameData.selectedLevel.KnockedCount * GameData.levelDefaultCoinKnocked;
 		MissionDataCollector.CollectKnocked (GameData.selectedLevel.KnockedCount);
-		GetCoinCount += GameData.selectedLevel.DamageCount <= 0 ? 25 : 0;
+		GetCoinCount += GameData.selectedLevel.DamageCount <= 0 ? GameData.levelDefaultCoinNoDamage : 0;
 		// The coin prop scales the whole total, bonuses included. Example: 200 coins with
 		// coinValue 50 gives (int)(200 * 1.5) = 300; the cast truncates.
 		if (GameData.selectedProp.isCoin)
@@ -142,13 +142,13 @@ public class OverResultInfo : MonoBehaviour
 		switch (GameData.selectedLevel.OverRank)
 		{
 		case 1:
-			GetCoinCount += 100;
+			GetCoinCount += GameData.levelDefaultCoinRankFirst;
 			break;
 		case 2:
-			GetCoinCount += 80;
+			GetCoinCount += GameData.levelDefaultCoinRankSecond;
 			break;
 		case 3:
-			GetCoinCount += 60;
+			GetCoinCount += GameData.levelDefaultCoinRankThird;
 			break;
 		}
 		GameData.selectedLevel.playerRank = CommonUtil.GetDataInt ("Season" + GameData.selectedLevel.seasonIndex + "Level" + GameData.selectedLevel.levelIndex + "Rank", 0);
@@ -210,7 +210,7 @@ public class OverResultInfo : MonoBehaviour
 		if (GameData.selectedLevel.recordTime == 0 || GameData.selectedLevel.recordTime > GameData.selectedLevel.OverTime)
 		{
 			isNewRecord = true;
-			GetCoinCount += 100;
+			GetCoinCount += GameData.levelDefaultCoinRecordTime;
 			GameData.seasonDatas[GameData.selectedLevel.seasonIndex].levelDatas[GameData.selectedLevel.levelIndex].recordTime = GameData.selectedLevel.recordTime = GameData.selectedLevel.OverTime;
 			CommonUtil.SetDataFloat ("Season" + GameData.selectedLevel.seasonIndex + "Level" + GameData.selectedLevel.levelIndex + "RecordTime", GameData.selectedLevel.OverTime);
 		}
@@ -435,36 +435,36 @@ public class OverResultInfo : MonoBehaviour
 	
 	bool isTaskFinish (LevelTask task)
 	{
-		bool flag = false;
+		bool finished = false;
 		switch (task.type)
 		{
 		case TaskType.NoDamage:
 			// exeCount is the damage allowance; 0 means no damage at all.
-			flag = GameData.selectedLevel.DamageCount <= task.exeCount;
+			finished = GameData.selectedLevel.DamageCount <= task.exeCount;
 			break;
 		case TaskType.Spiral:
-			flag = GameData.selectedLevel.SpiralCount >= task.exeCount;
+			finished = GameData.selectedLevel.SpiralCount >= task.exeCount;
 			break;
 		case TaskType.Roller:
-			flag = GameData.selectedLevel.RollerCount >= task.exeCount;
+			finished = GameData.selectedLevel.RollerCount >= task.exeCount;
 			break;
 		case TaskType.Knocked:
-			flag = GameData.selectedLevel.KnockedCount >= task.exeCount;
+			finished = GameData.selectedLevel.KnockedCount >= task.exeCount;
 			break;
 		case TaskType.GetCoin:
-			flag = GameData.selectedLevel.GetCoinCount >= task.exeCount;
+			finished = GameData.selectedLevel.GetCoinCount >= task.exeCount;
 			break;
 		case TaskType.UseMotor:
-			flag = GameData.selectedMotor.motorIndex == task.exeCount;
+			finished = GameData.selectedMotor.motorIndex == task.exeCount;
 			break;
 		case TaskType.LimitTime:
 			// Both checks compare seconds; the label formats exeCount as time.
-			flag = GameData.selectedLevel.OverTime <= task.exeCount;
+			finished = GameData.selectedLevel.OverTime <= task.exeCount;
 			break;
 		case TaskType.UseWeapon:
-			flag = GameData.selectedWeapon.weaponIndex == task.exeCount;
+			finished = GameData.selectedWeapon.weaponIndex == task.exeCount;
 			break;
 		}
-		return flag;
+		return finished;
 	}
 }

@@ -233,7 +233,7 @@ public class RaceInfoShow : MonoBehaviour
                     onlyTimeLabel.text = CommonUtil.GetFormatTime(GameData.selectedLevel.CurrentCountDownTime);
                     // At 10 or below the big countdown shows whole seconds rounded up: 9.3
                     // displays as 10.
-                    if (GameData.selectedLevel.CurrentCountDownTime <= 10)
+                    if (GameData.selectedLevel.CurrentCountDownTime <= GameData.baseKnockoutWarnTime)
                     {
                         if (!countDownLabel.gameObject.activeInHierarchy)
                         {
@@ -258,7 +258,7 @@ public class RaceInfoShow : MonoBehaviour
                         countDownLabel.color = Color.white;
                     }
 
-                    if (GameData.selectedLevel.CurrentCountDownTime <= 10)
+                    if (GameData.selectedLevel.CurrentCountDownTime <= GameData.baseKnockoutWarnTime)
                     {
                         // With two players left either one can be out, so the warning sound plays
                         // for both.

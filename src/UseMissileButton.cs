@@ -116,7 +116,7 @@ public class UseMissileButton : MonoBehaviour
             "Prop_Missile", CostType.Diamond, costCount);
 		PlayExeMessage.instance.UseMissile();
 		uiButton.isEnabled = false;
-		cdTime = 2f;	
+		cdTime = GameData.missileCDTime;	
 		cdTag.fillAmount = 1;
 		// Ticks every 0.01s: 200 ticks empty the fill from 1 to 0, then re-enable the button.
 		InvokeRepeating("UpdateCD", 0, 0.01f);
@@ -125,7 +125,7 @@ public class UseMissileButton : MonoBehaviour
 	public void UpdateCD()
 	{
 		cdTime -= 0.01f;
-		cdTag.fillAmount = cdTime/2f;
+		cdTag.fillAmount = cdTime/GameData.missileCDTime;
 		if(cdTag.fillAmount <= 0)
 		{
 			uiButton.isEnabled = true;
