@@ -41,8 +41,8 @@ public class Missile : MonoBehaviour {
     {
         if (seek && Target)
         {
-            Quaternion targetw = Quaternion.LookRotation(Target.transform.position - transform.transform.position);
-            transform.rotation = Quaternion.Slerp(transform.rotation, targetw, t);
+            Quaternion targetRotation = Quaternion.LookRotation(Target.transform.position - transform.transform.position);
+            transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, t);
             if (Vector3.Distance(transform.position, Target.transform.position) < 2.0f)
             {
                 if (explodeEffect)

@@ -16,7 +16,7 @@ public class MotorCamera : MonoBehaviour {
 	
 	Transform target;
 	MotorControl carScript;
-	int Switch;
+	int cameraPosIndex;
 	float yVelocity;
 	float backAngle = 0;
 	public CameraPos[] cameraPos;
@@ -45,10 +45,10 @@ public class MotorCamera : MonoBehaviour {
 		GameStaticData.motorCamera = this ;
 		// The preset index saved by ChangeCamera has to be within cameraPos, or the array access
 		// fails.
-		Switch = PlayerPrefs.GetInt("cameraPos",0);
-		distance = cameraPos[Switch].distance;
-		Angle = cameraPos[Switch].angle;
-		haight = cameraPos[Switch].height;
+		cameraPosIndex = PlayerPrefs.GetInt("cameraPos",0);
+		distance = cameraPos[cameraPosIndex].distance;
+		Angle = cameraPos[cameraPosIndex].angle;
+		haight = cameraPos[cameraPosIndex].height;
 		windEffect.SetActive(false);
 		switch(EquipmentRate.GetEPR())
 		{
@@ -102,9 +102,9 @@ public class MotorCamera : MonoBehaviour {
 				}
 				else
 				{
-					distance = Mathf.Lerp(distance ,cameraPos[Switch].distance,0.1f);
-					Angle = Mathf.Lerp(Angle ,cameraPos[Switch].angle,0.1f);
-					haight = Mathf.Lerp(haight,cameraPos[Switch].height,0.1f);
+					distance = Mathf.Lerp(distance ,cameraPos[cameraPosIndex].distance,0.1f);
+					Angle = Mathf.Lerp(Angle ,cameraPos[cameraPosIndex].angle,0.1f);
+					haight = Mathf.Lerp(haight,cameraPos[cameraPosIndex].height,0.1f);
 					
 					// When reversing above speed 2, or during a crash look, the camera swings 127
 					// degrees to one side.
@@ -229,12 +229,12 @@ public class MotorCamera : MonoBehaviour {
 
 	public void ChangeCamera()
 	{
-		Switch +=1;
-		if(Switch>=cameraPos.Length)
+		cameraPosIndex +=1;
+		if(cameraPosIndex>=cameraPos.Length)
 		{
-			Switch =0 ;
+			cameraPosIndex =0 ;
 		}
-		PlayerPrefs.SetInt("cameraPos",Switch);
+		PlayerPrefs.SetInt("cameraPos",cameraPosIndex);
 	}
 
 	public void ShakeCamera()

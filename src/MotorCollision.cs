@@ -165,13 +165,13 @@ public class MotorCollision : MonoBehaviour {
 			}
 
 			//attacker gain nitro
-			MotorInput targetInput = other.gameObject.transform.root.gameObject.GetComponent<MotorInput>();
+			MotorInput attackerInput = other.gameObject.transform.root.gameObject.GetComponent<MotorInput>();
 			// If the weapon belongs to the player, the player gains 30 nitro and the camera shows
 			// the crash.
-			if(targetInput && targetInput.isPlayer)
+			if(attackerInput && attackerInput.isPlayer)
 			{
 				PlayExeMessage.instance.CollectKnocked();
-				targetInput.control.NitroPower+=30;
+				attackerInput.control.NitroPower+=30;
 				GameStaticData.motorCamera.LookAtCrash(transform.position,other.gameObject.GetComponent<WeaponTrigger>().isLeft);
 			}
 

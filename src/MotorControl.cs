@@ -55,7 +55,7 @@ public class MotorControl : MonoBehaviour {
 
 	[HideInInspector]
 	public float speed = 0f;
-	private float steer2 = 0f;
+	private float curSteer = 0f;
 	[HideInInspector]
 	public bool groundHit;
 	[HideInInspector]
@@ -79,7 +79,7 @@ public class MotorControl : MonoBehaviour {
 	public bool roll= false;
 	[HideInInspector]
 	public RollAxis rollAxis;
-	int ii = 0;
+	int rollStep = 0;
 	int roolSpeed = 20;
 	#endregion
 	private class WheelData {
@@ -141,10 +141,10 @@ public class MotorControl : MonoBehaviour {
 		foreach (WheelData w in wheels) {
 			WheelCollider col = w.col;
 			col.suspensionDistance = this.suspensionDistance;
-			JointSpring springsa = col.suspensionSpring;
-			springsa.spring = springs;
-			springsa.damper = dampers;
-			col.suspensionSpring = springsa;
+			JointSpring spring = col.suspensionSpring;
+			spring.spring = springs;
+			spring.damper = dampers;
+			col.suspensionSpring = spring;
 			col.mass = wheelWeight;
 			WheelFrictionCurve friction = col.forwardFriction;
 			friction.asymptoteValue = 5000f;
@@ -334,14 +334,14 @@ public class MotorControl : MonoBehaviour {
 			brake = input.Brake;
 		}
 
-		steer2 = Mathf.LerpAngle(steer2, inputSteer * maxSteerAngle, Time.deltaTime * 10);
+		curSteer = Mathf.LerpAngle(curSteer, inputSteer * maxSteerAngle, Time.deltaTime * 10);
 		
-		Vector3 a = transform.eulerAngles;
+		Vector3 angles = transform.eulerAngles;
 		// Leans against the steer, fully from speed 100 upward; applied only on the ground and
 		// when not crashed.
-		a.z = Mathf.LerpAngle (a.z, -steer2 * maxTurn * Mathf.Clamp (speed / 100, 0, 1), 0.1f);
+		angles.z = Mathf.LerpAngle (angles.z, -curSteer * maxTurn * Mathf.Clamp (speed / 100, 0, 1), 0.1f);
 		if ((!isCrash) && (groundHit)) {
-			transform.eulerAngles = a;
+			transform.eulerAngles = angles;
 		}
 		// Smooths toward 5500 * throttle at 10% per step; full throttle settles near 5500, reverse
 		// input toward -5500.
@@ -532,10 +532,10 @@ public class MotorControl : MonoBehaviour {
 					transform.SetLocalEulerAngleZ(transform.localEulerAngles.z + roolSpeed);
 					break;
 				}
-				ii ++;
+				rollStep ++;
 				// Only Y and Z rolls report the stunt and add 30 nitro, which the property clamps
 				// to nitroPowerMax.
-				if (ii == 15) {
+				if (rollStep == 15) {
 					roolSpeed = 15;
 					switch (rollAxis) {
 					case RollAxis.X:
@@ -550,14 +550,14 @@ public class MotorControl : MonoBehaviour {
 						break;
 					}
 				}
-				if (ii >= 19) {
+				if (rollStep >= 19) {
 					roll = false;
-					ii = 0;
+					rollStep = 0;
 					roolSpeed = 20;
 				}
 			}
 		} else {
-			ii = 0;
+			rollStep = 0;
 			roll = false;
 			roolSpeed = 20;
 		}

@@ -95,15 +95,15 @@ public class MotorInputAi : MotorInput
             // 100 stands for no hit, beyond the 30 ray length, so an open side always wins.
             float leftDis = 100;
             float rightDis = 100;
-            RaycastHit hit2;
-            if (Physics.Raycast(leftRay, out hit2,30,obstacleLayer))
+            RaycastHit leftHit;
+            if (Physics.Raycast(leftRay, out leftHit,30,obstacleLayer))
             {
-                leftDis = hit2.distance;
+                leftDis = leftHit.distance;
             }
-            RaycastHit hit3;
-            if (Physics.Raycast(rightRay, out hit3, 30, obstacleLayer))
+            RaycastHit rightHit;
+            if (Physics.Raycast(rightRay, out rightHit, 30, obstacleLayer))
             {
-                rightDis = hit3.distance;
+                rightDis = rightHit.distance;
             }
             // Equal distances, including both open, steer right.
             if (leftDis > rightDis)
@@ -151,10 +151,10 @@ public class MotorInputAi : MotorInput
     void NavigateTowardsWaypoint()
     {
         Transform waypointToHit = ((GameObject)waypoints[currentWaypoint]).transform;
-        Vector3 _vector = transform.InverseTransformPoint(waypointToHit.position.x, transform.position.y, waypointToHit.position.z);
+        Vector3 localWaypoint = transform.InverseTransformPoint(waypointToHit.position.x, transform.position.y, waypointToHit.position.z);
         // x over magnitude is the sine of the bearing, times 5, so bearings past about 11.5
         // degrees ask for more than full lock; the 0.2 lerp smooths it across frames.
-        Horizontal = Mathf.Lerp(Horizontal, _vector.x / _vector.magnitude * 5, 0.2f);
+        Horizontal = Mathf.Lerp(Horizontal, localWaypoint.x / localWaypoint.magnitude * 5, 0.2f);
         Vertical = 1;
     }
 

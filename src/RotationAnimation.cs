@@ -5,7 +5,7 @@ public class RotationAnimation : MonoBehaviour {
 	public float animationSpeed = 1;
     public AxisnType axisnType;
 
-    private Vector3 tempAngle;
+    private Vector3 rotationStep;
 
 	/// <summary>
 	/// Rotates by animationSpeed degrees each frame, so the speed follows the frame rate. An
@@ -15,19 +15,19 @@ public class RotationAnimation : MonoBehaviour {
         switch (axisnType)
         {
             case AxisnType.x:
-                tempAngle = new Vector3(animationSpeed, 0, 0);
+                rotationStep = new Vector3(animationSpeed, 0, 0);
                 break;
             case AxisnType.y:
-                tempAngle = new Vector3(0, animationSpeed, 0);
+                rotationStep = new Vector3(0, animationSpeed, 0);
                 break;
             case AxisnType.z:
-                tempAngle = new Vector3(0,0,animationSpeed);
+                rotationStep = new Vector3(0,0,animationSpeed);
                 break;
             default:
                 break;
         }
 
-        transform.Rotate(tempAngle);
+        transform.Rotate(rotationStep);
 
 	}
 }

@@ -4,8 +4,8 @@ public class UVMove : MonoBehaviour {
 	public string TexName = "_MainTex";
 	public float speedX = 0.5f;
 	public float speedY;
-	private float timeWentX;
-	private float timeWentY;
+	private float offsetX;
+	private float offsetY;
 	// Use this for initialization
 	void Start () {
 		
@@ -15,8 +15,8 @@ public class UVMove : MonoBehaviour {
 	void Update () {
 		// Offsets grow by speed each frame, so the scroll follows the frame rate. Changing
 		// sharedMaterial affects every renderer that uses it.
-		timeWentY+=speedY;
-		timeWentX+=speedX;
-		renderer.sharedMaterial.SetTextureOffset(TexName,new Vector2(timeWentX,timeWentY));
+		offsetY+=speedY;
+		offsetX+=speedX;
+		renderer.sharedMaterial.SetTextureOffset(TexName,new Vector2(offsetX,offsetY));
 	}
 }

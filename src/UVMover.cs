@@ -7,8 +7,8 @@ public class UVMover : MonoBehaviour {
     public float speedX=0.5f;
     public float speedY;
     public string TexName = "_MainTex";
-    float timeWentX;
-    float timeWentY;
+    float offsetX;
+    float offsetY;
 
 	// Use this for initialization
 	void Start () {
@@ -18,8 +18,8 @@ public class UVMover : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Adds once per frame, not per second, so the scroll speed depends on frame rate.
-        timeWentY += speedY;
-        timeWentX += speedX;
-        mat.SetTextureOffset(TexName, new Vector2(timeWentX, timeWentY));
+        offsetY += speedY;
+        offsetX += speedX;
+        mat.SetTextureOffset(TexName, new Vector2(offsetX, offsetY));
 	}
 }
