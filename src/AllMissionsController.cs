@@ -9,27 +9,27 @@ public class AllMissionsController : MonoBehaviour
     public DailyMissions dailyMissions;
 
     /// <summary>
-    /// Counts finished but unclaimed missions over 10 long-term and 3 daily slots. These literals
-    /// must match GameData.missionCount and dailyMissionCount.
+    /// Counts finished but unclaimed missions over the GameData.missionCount long-term and
+    /// dailyMissionCount daily slots.
     /// </summary>
     public int DoneCount()
     {
-        int num = 0;
-        for (int i = 0; i < 10; i++)
+        int doneCount = 0;
+        for (int i = 0; i < GameData.missionCount; i++)
         {
             if (GameData.missionDatas[i].state == MissionState.Done)
             {
-                num++;
+                doneCount++;
             }
         }
-        for (int j = 0; j < 3; j++)
+        for (int j = 0; j < GameData.dailyMissionCount; j++)
         {
             if (GameData.dailyMissionDatas[j].missionData.state == MissionState.Done)
             {
-                num++;
+                doneCount++;
             }
         }
-        return num;
+        return doneCount;
     }
 
     private void Start()

@@ -20,9 +20,8 @@ public class DailyMissions : MonoBehaviour
 
     private void Update()
     {
-        // 3 must equal GameData.dailyMissionCount, and each missionIndex must index
-        // dailyMissionDatas.
-        for (int i = 0; i < 3; i++)
+        // Each missionIndex must index dailyMissionDatas.
+        for (int i = 0; i < GameData.dailyMissionCount; i++)
         {
             this.dailyMissionDatas[GameData.dailyMissionDatas[i].missionIndex].missionLevel = GameData.dailyMissionDatas[i].missionData.missionLevel;
             this.dailyMissionDatas[GameData.dailyMissionDatas[i].missionIndex].exeCount = GameData.dailyMissionDatas[i].missionData.exeCount;
@@ -45,7 +44,7 @@ public class DailyMissions : MonoBehaviour
     /// </summary>
     public void UpdateExeCount()
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < GameData.dailyMissionCount; i++)
         {
             switch (this.dailyMissionDatas[GameData.dailyMissionDatas[i].missionIndex].missinInfo[GameData.dailyMissionDatas[i].missionData.missionLevel].type)
             {

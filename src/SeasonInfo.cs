@@ -55,7 +55,7 @@ public class SeasonInfo : MonoBehaviour {
             starCount = seasonData.starCount;
 
             // Each level is worth five stars; 6 levels give a total of 30.
-            starCountLabel.text = (seasonData.starCount + "/" + seasonData.levelDatas.Length * 5);
+            starCountLabel.text = (seasonData.starCount + "/" + seasonData.levelDatas.Length * GameData.levelTotalStarCount);
         }
     }
 }
