@@ -234,9 +234,7 @@ public class CommonUtil
             seconds = "0" + seconds;
         }
 
-        string formatTime = minutes + ":" + seconds + "." + millionSeconds;
-
-        return formatTime;
+        return minutes + ":" + seconds + "." + millionSeconds;
     }
     
     /// <summary>

@@ -32,16 +32,16 @@ public class MotorUnitProgressBar : MonoBehaviour
 		if(motorUnit.unitGrade < motorUnit.unitGradeInfos.Length && currentBar.value != motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue)
 		{
 			if(type == MotorUnitType.Tire)
-				currentBar.value = Mathf.Lerp(currentBar.value, (float)(motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue - 30) / 15, 0.13f);
+				currentBar.value = Mathf.Lerp(currentBar.value, (motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue - 30) / 15, 0.13f);
 			else
-				currentBar.value = Mathf.Lerp(currentBar.value, (float)motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue / 1000, 0.13f);
+				currentBar.value = Mathf.Lerp(currentBar.value, motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue / 1000, 0.13f);
 		}
 		else if(motorUnit.unitGrade >= motorUnit.unitGradeInfos.Length && currentBar.value != motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue)
 		{
 			if(type == MotorUnitType.Tire)
-				currentBar.value = Mathf.Lerp(currentBar.value, (float)(motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue - 30) / 15, 0.13f);
+				currentBar.value = Mathf.Lerp(currentBar.value, (motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue - 30) / 15, 0.13f);
 			else
-				currentBar.value = Mathf.Lerp(currentBar.value, (float)motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue / 1000, 0.13f);
+				currentBar.value = Mathf.Lerp(currentBar.value, motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue / 1000, 0.13f);
 		}
 		
 		// The next-grade bar only shows when a higher grade exists.
@@ -53,9 +53,9 @@ public class MotorUnitProgressBar : MonoBehaviour
 			if(updateBar.value != motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue)
 			{
 				if(type == MotorUnitType.Tire)
-					updateBar.value = Mathf.Lerp(updateBar.value, (float)(motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue - 30) / 15, 0.13f);
+					updateBar.value = Mathf.Lerp(updateBar.value, (motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue - 30) / 15, 0.13f);
 				else
-					updateBar.value = Mathf.Lerp(updateBar.value, (float)motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue / 1000, 0.13f);
+					updateBar.value = Mathf.Lerp(updateBar.value, motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue / 1000, 0.13f);
 			}
 		}
 		else if(updateBar.gameObject.activeInHierarchy)

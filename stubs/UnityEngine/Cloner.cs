@@ -17,7 +17,6 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
 			if (source == null) return original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-			List<MonoBehaviour> created = new List<MonoBehaviour>();
 			GameObject copy = null;
 			EngineHost.Build(() =>
 			{
