@@ -30,31 +30,31 @@ public class CurrentLevelInfo : MonoBehaviour
 		
 		nameLabel.text = GameData.selectedLevel.levelName;
 		string levelType = string.Empty;
-		string levelLabel = string.Empty;
+		string levelInfo = string.Empty;
 		switch (GameData.selectedLevel.levelType)
 		{
 		case LevelType.Classic:
 			levelType = "经典竞速";
-			levelLabel = "以最快速度甩开对手到达终点！";
+			levelInfo = "以最快速度甩开对手到达终点！";
 			break;
 		case LevelType.Knockout:
 			levelType = "生存模式";
-			levelLabel = "倒计时结束前击败所有对手获得第一名！";
+			levelInfo = "倒计时结束前击败所有对手获得第一名！";
 			break;
 		case LevelType.Fence:
 			levelType = "障碍模式";
-			levelLabel = "以最短的时间躲避赛道上的所有障碍到达终点！";
+			levelInfo = "以最短的时间躲避赛道上的所有障碍到达终点！";
 			break;
 		case LevelType.Guide:
 			levelType = "教程模式";
-			levelLabel = "精髓玩法学习！";
+			levelInfo = "精髓玩法学习！";
 			break;
 		default:
 			levelType = "错误";
-			levelLabel = "错误";
+			levelInfo = "错误";
 			break;
 		}
 		typeLabel.text = levelType;
-		infoLabel.text = levelLabel;
+		infoLabel.text = levelInfo;
 	}
 }

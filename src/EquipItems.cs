@@ -19,7 +19,7 @@ public class EquipItems : MonoBehaviour
             InvEquipment equipment = GetComponent<InvEquipment>();
             if (equipment == null) equipment = gameObject.AddComponent<InvEquipment>();
 
-            int randomChance = 12;
+            int qualityLevels = 12;
             for (int i = 0, imax = itemIDs.Length; i < imax; ++i)
             {
                 int id = itemIDs[i];
@@ -30,7 +30,7 @@ public class EquipItems : MonoBehaviour
                 {
                     InvGameItem item = new InvGameItem(id, baseItem);
                     // Integer Random.Range excludes the maximum, so quality falls in 0 to 11.
-                    item.quality = (InvGameItem.Quality)Random.Range(0, randomChance);
+                    item.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
                     item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
                     equipment.Equip(item);
                 }

@@ -27,7 +27,7 @@ public class EquipRandomItem : MonoBehaviour
         if (list.Count == 0) return;
 
         // Get the random chance for adding items of epic quality and higher
-        int randomChance = 12; 
+        int qualityLevels = 12; 
 
         // Pick a random item ID (this will be a list index)
         int itemID = Random.Range(0, list.Count);
@@ -37,7 +37,7 @@ public class EquipRandomItem : MonoBehaviour
         // Create a matching inventory item and equip it
         InvGameItem item = new InvGameItem(itemID, baseItem);
         // Integer Random.Range excludes the maximum, so quality falls in 0 to 11.
-        item.quality = (InvGameItem.Quality)Random.Range(0, randomChance);
+        item.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
         item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
         equipment.Equip(item);
     }

@@ -11,13 +11,13 @@ public class SensitivityTurnButton : MonoBehaviour
 	public UILabel label;
 	public GameObject lightGO;
 	
-	private bool moveWhatever;
+	private bool isDragging;
 	private float distance;
 	private float recordValue;
 	
 	public float sensitivityValue = -1;		
 	
-	private float tempValue = -1;
+	private float percentValue = -1;
 	
 	void Start()
 	{		
@@ -56,12 +56,12 @@ public class SensitivityTurnButton : MonoBehaviour
 				// The hit distance is kept so later frames project the pointer onto the same
 				// plane.
 				distance = hit.distance;
-				moveWhatever = true;	
+				isDragging = true;	
 				recordValue = angle;
 			}
 		}
 		
-		if(Input.GetMouseButton(0) && moveWhatever == true)
+		if(Input.GetMouseButton(0) && isDragging == true)
 		{			
 			Ray ray = uiCamera.ScreenPointToRay(Input.mousePosition);	
 			
@@ -97,7 +97,7 @@ public class SensitivityTurnButton : MonoBehaviour
 		// The value is saved only on release, not on every drag frame.
 		if(Input.GetMouseButtonUp(0))
 		{
-			moveWhatever = false;
+			isDragging = false;
 			RecordValue();
 		}
 	}
@@ -106,13 +106,13 @@ public class SensitivityTurnButton : MonoBehaviour
 	{
 		// The glow turns opposite to the fill: 0.25 puts it at 270 degrees. At 1 or above it makes
 		// a full turn.
-		float tmpValue = sensitivityValue >= 1 ? 1 : 1 - sensitivityValue;
+		float lightTurn = sensitivityValue >= 1 ? 1 : 1 - sensitivityValue;
 		
-		lightGO.transform.rotation = Quaternion.Euler(0, 0, tmpValue*360);
+		lightGO.transform.rotation = Quaternion.Euler(0, 0, lightTurn*360);
 		spt.fillAmount = sensitivityValue;
-		tempValue = spt.fillAmount * 100f;
+		percentValue = spt.fillAmount * 100f;
         // Truncated, so 0.999 shows as 99%.
-        label.text = (int)tempValue + "%";
+        label.text = (int)percentValue + "%";
 	}
 	
 	public void RecordValue()
